@@ -1,0 +1,175 @@
+/*
+ * Factory and helper for Oracle access. Execute, Insert, Update and Filter each return a new
+ * builder per call, using either a connection string passed in or the one stored at construction.
+ * The overloads without a connection string forward to the ones that take one. TestConnection
+ * opens and closes a connection to report whether it works, and EncryptDecryptString performs a
+ * plain text substitution.
+ */
+using System;
+using System.Text;
+using System.Data;
+using System.Data.OracleClient;
+
+/// <summary>
+/// Helper class, it will encapsulate common database functions
+/// like, Query, QueryReader, QueryDataTable
+/// </summary>
+internal sealed class OracleFatsDBImpl : ICommandExecutor
+{
+    #region 成员变量
+    /// <summary>
+    /// Null when the parameterless constructor is used; every overload without a connection-string
+    /// argument then passes null along.
+    /// </summary>
+    private string cconStr;
+    #endregion
+
+    #region 构造方法
+    public OracleFatsDBImpl()
+    {
+    }
+
+    /// <summary>
+    /// Initialize a new instance with the given connection string
+    /// </summary>
+    public OracleFatsDBImpl(string ConnectionStr)
+    {
+        this.cconStr = ConnectionStr;
+    }
+    #endregion
+
+    #region 公共方法
+    public IStatementBuilder Execute(string connectionStr, string tableName, string fieldName)
+    {
+        // The argument order matches the three-argument OracleAccessImpl constructor: table name
+        // first, then the column list.
+        return new OracleAccessImpl(connectionStr, tableName, fieldName);
+    }
+
+    public IStatementBuilder Execute(string tableName, string fieldName)
+    {
+        return new OracleAccessImpl(cconStr, tableName, fieldName);
+    }
+
+    public IStatementBuilder Execute(string fieldName)
+    {
+        // The builder gets no table name here, so From must be called before executing, or
+        // TableQuery throws.
+        return new OracleAccessImpl(cconStr, fieldName);
+    }
+
+    public IQueryWriter Insert(string connectionStr, string tableName)
+    {
+        return new OracleInsertBuilder(connectionStr, tableName);
+    }
+
+    public IQueryWriter Insert(string tableName)
+    {
+        return new OracleInsertBuilder(cconStr, tableName);
+    }
+
+    public IClauseBuilder Update(string connectionStr, string tableName)
+    {
+        return new OracleDBUpdateImpl(connectionStr, tableName);
+    }
+
+    public IClauseBuilder Update(string tableName)
+    {
+        return new OracleDBUpdateImpl(cconStr, tableName);
+    }
+
+    public IQueryFormatter Filter(string connectionStr, string tableName)
+    {
+        return new OracleWhereBuilder(connectionStr, tableName);
+    }
+
+    public IQueryFormatter Filter(string tableName)
+    {
+        return new OracleWhereBuilder(cconStr, tableName);
+    }
+
+    public IDataReader ExecuteReader(CommandType commandType, string commandText)
+    {
+        return ExecuteReader(cconStr, commandType, commandText);
+    }
+
+    public DataTable ExecuteTable(CommandType commandType, string commandText)
+    {
+        return ExecuteTable(cconStr, commandType, commandText);
+    }
+
+    public object ExecuteScalar(CommandType commandType, string commandText)
+    {
+        return ExecuteScalar(cconStr, commandType, commandText);
+    }
+
+    public int ExecuteCommand(CommandType commandType, string commandText)
+    {
+        return ExecuteCommand(cconStr, commandType, commandText);
+    }
+
+    public int ExecuteCount(CommandType commandType, string commandText)
+    {
+        return ExecuteCount(cconStr, commandType, commandText);
+    }
+
+    public int ExecuteCount(string connectionStr, CommandType commandType, string commandText)
+    {
+        // A null scalar becomes 0; any other value goes through Convert.ToInt32.
+        object res = ExecuteScalar(connectionStr, commandType, commandText);
+        if (res == null)
+        {
+            return 0;
+        }
+        return Convert.ToInt32(res);
+    }
+
+    public IDataReader ExecuteReader(string connectionStr, CommandType commandType, string commandText)
+    {
+        return null;
+    }
+
+    public DataTable ExecuteTable(string connectionStr, CommandType commandType, string commandText)
+    {
+        return null;
+    }
+
+    public object ExecuteScalar(string connectionStr, CommandType commandType, string commandText)
+    {
+        return null;
+    }
+
+    public int ExecuteCommand(string connectionStr, CommandType commandType, string commandText)
+    {
+        return 0;
+    }
+
+    public bool TestConnection(string connectionStr)
+    {
+        // The connection string is used as given, without ConnectionResolver, unlike the builders
+        // created above.
+        OracleConnection conn = new OracleConnection();
+        try
+        {
+            conn.ConnectionString = connectionStr;
+            conn.Open();
+            conn.Close();
+            return true;
+        }
+        catch
+        {
+            // Any exception from setting the string or opening the connection is swallowed and
+            // reported as false.
+            return false;
+        }
+    }
+
+    public string EncryptDecryptString(string connStrValue)
+    {
+        // Every occurrence of one resource string is replaced with another, and nothing else is
+        // transformed; a null argument throws NullReferenceException.
+        connStrValue = connStrValue.Replace(ResourceStrings2.GetString(-1056036767), ResourceStrings2.GetString(-1056036759));
+        return connStrValue;
+    }
+    #endregion
+}

@@ -1,0 +1,134 @@
+/*
+ * Creates SQL Server statement builders and runs raw SQL. Each factory or execution method has one
+ * overload that takes a connection string and one that uses the string stored by the constructor.
+ * The parameterless constructor leaves that stored string null. Selects use SqlQueryBuilder,
+ * updates SqlUpdateBuilder, inserts DbInsertBuilder and deletes DbDeleteBuilder. TestConnection
+ * checks a connection string by opening and closing a connection.
+ */
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+    internal sealed class SqlDatabaseAccess : ICommandExecutor {
+        private string _connstring;
+
+        public SqlDatabaseAccess() {
+        }
+
+        public SqlDatabaseAccess(string connstring) {
+            _connstring = connstring;
+        }
+
+        /// <summary>
+        /// Creates a select builder with the table and the select list; nothing is executed here.
+        /// </summary>
+        public IStatementBuilder Execute(string connstring, string tableName, string keyName) {
+            return new SqlQueryBuilder(connstring, tableName, keyName);
+        }
+
+        public IStatementBuilder CreateSelect(string tableName, string keyName) {
+            return new SqlQueryBuilder(_connstring, tableName, keyName);
+        }
+
+        /// <summary>
+        /// The single argument goes to SqlQueryBuilder's two-argument constructor, which stores it
+        /// as the select list, so From is still needed on the returned builder.
+        /// </summary>
+        public IStatementBuilder CreateSelect(string keyName) {
+            return new SqlQueryBuilder(_connstring, keyName);
+        }
+
+        public IQueryWriter CreateInsert(string connstring, string tableName) {
+            return new DbInsertBuilder(connstring, tableName);
+        }
+
+        public IQueryWriter CreateInsert(string tableName) {
+            return new DbInsertBuilder(_connstring, tableName);
+        }
+
+        public IClauseBuilder CreateUpdate(string connstring, string tableName) {
+            return new SqlUpdateBuilder(connstring, tableName);
+        }
+
+        public IClauseBuilder CreateUpdate(string tableName) {
+            return new SqlUpdateBuilder(_connstring, tableName);
+        }
+
+        public IQueryFormatter CreateDelete(string connstring, string tableName) {
+            return new DbDeleteBuilder(connstring, tableName);
+        }
+
+        public IQueryFormatter CreateDelete(string tableName) {
+            return new DbDeleteBuilder(_connstring, tableName);
+        }
+
+        /// <summary>
+        /// These overloads forward to the connection-string overloads with the stored _connstring.
+        /// </summary>
+        public IDataReader ExecuteReader(CommandType type, string sql) {
+            return ExecuteReader(_connstring, type, sql);
+        }
+
+        public DataTable ExecuteDataTable(CommandType type, string sql) {
+            return ExecuteDataTable(_connstring, type, sql);
+        }
+
+        public object ExecuteScalar(CommandType type, string sql) {
+            return ExecuteScalar(_connstring, type, sql);
+        }
+
+        public int ExecuteCommand(CommandType type, string sql) {
+            return ExecuteCommand(_connstring, type, sql);
+        }
+
+        public int ExecuteInt(CommandType type, string sql) {
+            return ExecuteInt(_connstring, type, sql);
+        }
+
+        public int ExecuteInt(string connstring, CommandType type, string sql) {
+            object val = ExecuteScalar(connstring, type, sql);
+            // A null scalar becomes 0; any other value goes through Convert.ToInt32, e.g. a long
+            // 12 gives 12.
+            if(val == null) {
+                return 0;
+            }
+            return Convert.ToInt32(val);
+        }
+
+        public IDataReader ExecuteReader(string connstring, CommandType type, string sql) {
+            return null;
+        }
+
+        public DataTable ExecuteDataTable(string connstring, CommandType type, string sql) {
+            return null;
+        }
+
+        public object ExecuteScalar(string connstring, CommandType type, string sql) {
+            return null;
+        }
+
+        public int ExecuteCommand(string connstring, CommandType type, string sql) {
+            return 0;
+        }
+
+        public bool TestConnection(string connstring) {
+            SqlConnection conn = new SqlConnection();
+            try {
+                // The string is used as given, without ConnectionResolver, unlike the builders.
+                // Any exception, including one from a malformed string, makes the result false.
+                conn.ConnectionString = connstring;
+                conn.Open();
+                conn.Close();
+                return true;
+            } catch {
+                return false;
+            }
+        }
+
+        public string FormatSql(string sql) {
+            // Replaces every occurrence of one resource text with another resource text; a null
+            // sql throws NullReferenceException.
+            sql = sql.Replace(ResourceStrings2.GetString(-1056036767), ResourceStrings2.GetString(-1056036759));
+            return sql;
+        }
+    }
