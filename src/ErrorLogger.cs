@@ -31,7 +31,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033252), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033264), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033240), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033221), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -97,7 +97,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033189), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033221), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 
     /// <summary>
@@ -129,6 +129,6 @@ internal static class ErrorLogger
               .Append(ResourceStrings2.GetString(-1056033050), DateTime.Now, ParameterType.DateTime)
               .Append(ResourceStrings2.GetString(-1056033036), message, ParameterType.String, 600)
               .Append(ResourceStrings2.GetString(-1056033278), ResourceStrings2.GetString(-1056033176), ParameterType.String, 20)
-              .Insert();
+              .ExecSql();
     }
 }

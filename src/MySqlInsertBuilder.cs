@@ -110,7 +110,7 @@ using MySql.Data.MySqlClient;
             catch(MySqlException e) {
                 // The log message combines the exception text with GetSql's listing of the
                 // statement and every parameter name and value.
-                ErrorLogger.Write("mysql eception", e.Message + GetSql());
+                ErrorLogger.LogError("mysql eception", e.Message + GetSql());
                 return 0;
             }
             finally {

@@ -307,7 +307,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     /// Execution for using data object for query
     /// </summary>
     /// <returns></returns>
-    public object Scalar()
+    public object ExecScalar()
     {
         try
         {
@@ -337,7 +337,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
 
     public int QueryCount()
     {
-        object res = Scalar();
+        object res = ExecScalar();
         // A null from Scalar, as returned after an error, becomes 0; otherwise Convert.ToInt32
         // converts the boxed number, so a boxed decimal 42 becomes 42.
         if (res == null)

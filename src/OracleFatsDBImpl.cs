@@ -126,22 +126,105 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
 
     public IDataReader ExecuteReader(string connectionStr, CommandType commandType, string commandText)
     {
-        return null;
+        OracleConnection conn = new OracleConnection();
+        OracleCommand cmd = new OracleCommand();
+        try
+        {
+            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
+            conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandType = commandType;
+            cmd.CommandText = commandText;
+            // The reader owns the connection and closes it when it is disposed.
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+        }
+        catch (OracleException ex)
+        {
+            conn.Close();
+            ErrorLogger.LogError("oracle execute reader", ex.Message + "\r\n" + commandText);
+            return null;
+        }
+        finally
+        {
+            cmd.Dispose();
+        }
     }
 
     public DataTable ExecuteTable(string connectionStr, CommandType commandType, string commandText)
     {
-        return null;
+        OracleConnection conn = new OracleConnection();
+        OracleCommand cmd = new OracleCommand();
+        try
+        {
+            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
+            conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandType = commandType;
+            cmd.CommandText = commandText;
+            DataTable table = new DataTable();
+            new OracleDataAdapter(cmd).Fill(table);
+            return table;
+        }
+        catch (OracleException ex)
+        {
+            ErrorLogger.LogError("oracle execute table", ex.Message + "\r\n" + commandText);
+            return null;
+        }
+        finally
+        {
+            cmd.Dispose();
+            conn.Close();
+        }
     }
 
     public object ExecuteScalar(string connectionStr, CommandType commandType, string commandText)
     {
-        return null;
+        OracleConnection conn = new OracleConnection();
+        OracleCommand cmd = new OracleCommand();
+        try
+        {
+            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
+            conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandType = commandType;
+            cmd.CommandText = commandText;
+            return cmd.ExecuteScalar();
+        }
+        catch (OracleException ex)
+        {
+            ErrorLogger.LogError("oracle execute scalar", ex.Message + "\r\n" + commandText);
+            return null;
+        }
+        finally
+        {
+            cmd.Dispose();
+            conn.Close();
+        }
     }
 
     public int ExecuteCommand(string connectionStr, CommandType commandType, string commandText)
     {
-        return 0;
+        OracleConnection conn = new OracleConnection();
+        OracleCommand cmd = new OracleCommand();
+        try
+        {
+            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
+            conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandType = commandType;
+            cmd.CommandText = commandText;
+            return cmd.ExecuteNonQuery();
+        }
+        catch (OracleException ex)
+        {
+            ErrorLogger.LogError("oracle execute command", ex.Message + "\r\n" + commandText);
+            return 0;
+        }
+        finally
+        {
+            cmd.Dispose();
+            conn.Close();
+        }
     }
 
     public bool TestConnection(string connectionStr)

@@ -2,7 +2,7 @@
  * Creates SQL Server statement builders and runs raw SQL. Each factory or execution method has one
  * overload that takes a connection string and one that uses the string stored by the constructor.
  * The parameterless constructor leaves that stored string null. Selects use SqlQueryBuilder,
- * updates SqlUpdateBuilder, inserts DbInsertBuilder and deletes DbDeleteBuilder. TestConnection
+ * updates SqlUpdateBuilder, inserts SqlInsertBuilder and deletes SqlDeleteBuilder. TestConnection
  * checks a connection string by opening and closing a connection.
  */
 using System;
@@ -38,12 +38,12 @@ using System.Data.SqlClient;
             return new SqlQueryBuilder(_connstring, keyName);
         }
 
-        public IQueryWriter CreateInsert(string connstring, string tableName) {
-            return new DbInsertBuilder(connstring, tableName);
+        public IQueryWriter Insert(string connstring, string tableName) {
+            return new SqlInsertBuilder(connstring, tableName);
         }
 
-        public IQueryWriter CreateInsert(string tableName) {
-            return new DbInsertBuilder(_connstring, tableName);
+        public IQueryWriter Insert(string tableName) {
+            return new SqlInsertBuilder(_connstring, tableName);
         }
 
         public IClauseBuilder CreateUpdate(string connstring, string tableName) {
@@ -55,11 +55,11 @@ using System.Data.SqlClient;
         }
 
         public IQueryFormatter CreateDelete(string connstring, string tableName) {
-            return new DbDeleteBuilder(connstring, tableName);
+            return new SqlDeleteBuilder(connstring, tableName);
         }
 
         public IQueryFormatter CreateDelete(string tableName) {
-            return new DbDeleteBuilder(_connstring, tableName);
+            return new SqlDeleteBuilder(_connstring, tableName);
         }
 
         /// <summary>
@@ -96,19 +96,82 @@ using System.Data.SqlClient;
         }
 
         public IDataReader ExecuteReader(string connstring, CommandType type, string sql) {
-            return null;
+            SqlConnection conn = new SqlConnection();
+            SqlCommand cmd = new SqlCommand();
+            try {
+                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.CommandType = type;
+                cmd.CommandText = sql;
+                // The reader owns the connection and closes it when it is disposed.
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            } catch(SqlException e) {
+                conn.Close();
+                ErrorLogger.LogError("sql execute reader", e.Message + "\r\n" + sql);
+                return null;
+            } finally {
+                cmd.Dispose();
+            }
         }
 
         public DataTable ExecuteDataTable(string connstring, CommandType type, string sql) {
-            return null;
+            SqlConnection conn = new SqlConnection();
+            SqlCommand cmd = new SqlCommand();
+            try {
+                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.CommandType = type;
+                cmd.CommandText = sql;
+                DataTable dt = new DataTable();
+                new SqlDataAdapter(cmd).Fill(dt);
+                return dt;
+            } catch(SqlException e) {
+                ErrorLogger.LogError("sql execute data table", e.Message + "\r\n" + sql);
+                return null;
+            } finally {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         public object ExecuteScalar(string connstring, CommandType type, string sql) {
-            return null;
+            SqlConnection conn = new SqlConnection();
+            SqlCommand cmd = new SqlCommand();
+            try {
+                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.CommandType = type;
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
+            } catch(SqlException e) {
+                ErrorLogger.LogError("sql execute scalar", e.Message + "\r\n" + sql);
+                return null;
+            } finally {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         public int ExecuteCommand(string connstring, CommandType type, string sql) {
-            return 0;
+            SqlConnection conn = new SqlConnection();
+            SqlCommand cmd = new SqlCommand();
+            try {
+                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.CommandType = type;
+                cmd.CommandText = sql;
+                return cmd.ExecuteNonQuery();
+            } catch(SqlException e) {
+                ErrorLogger.LogError("sql execute command", e.Message + "\r\n" + sql);
+                return 0;
+            } finally {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         public bool TestConnection(string connstring) {

@@ -1,6 +1,6 @@
 /*
  * Builds and runs a parameterized SQL Server delete. Append calls add "@"+column parameters, typed
- * through DbTypeMapper, and grow an equality condition string. Count fills a resource template
+ * through SqlDbTypeMapper, and grow an equality condition string. Count fills a resource template
  * with the name given to the constructor and that condition, runs the result, and always releases
  * the command and connection afterwards.
  */
@@ -28,7 +28,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
             cmd.Parameters.Add(param);
 
             // Example: Append("id",3,Int) then Append("code","x",Varchar) give " WHERE [id]=@id
@@ -46,7 +46,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
             param.Size = size;
             cmd.Parameters.Add(param);
 
@@ -75,7 +75,7 @@ using System.Data;
             } catch(SqlException e) {
                 // A SqlException is logged and reported as 0 affected rows; finally still releases
                 // the command and connection.
-                ErrorLogger.Write("sqlexception", e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036008), this._procedureName, _whereval));
+                ErrorLogger.LogError("sqlexception", e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036008), this._procedureName, _whereval));
                 return 0;
             } finally {
                 Release();

@@ -1,6 +1,6 @@
 /*
  * Builds and runs a parameterized SQL Server INSERT. Append calls add "@"+column parameters, typed
- * through DbTypeMapper, to one command. They also grow a column buffer and a placeholder buffer
+ * through SqlDbTypeMapper, to one command. They also grow a column buffer and a placeholder buffer
  * whose separator fragments come from ResourceStrings2. Count joins the buffers with a closing
  * parenthesis, opens the connection and runs the statement. On a SqlException it logs the
  * statement text and returns 0. Count releases nothing, so Release has to be called afterwards to
@@ -40,7 +40,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
 
             cmd.Parameters.Add(param);
             // The first call opens the column list with the table name; later calls add a comma
@@ -67,7 +67,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
             // Size is set alongside the mapped type, for example to bound the length of a VarChar
             // parameter.
             param.Size = size;
@@ -103,13 +103,27 @@ using System.Data;
 
                 return cmd.ExecuteNonQuery();
             } catch(SqlException e) {
-                ErrorLogger.Write("sqlexception", e.Message + " sql:" + execsql.ToString());
+                ErrorLogger.LogError("sqlexception", e.Message + " sql:" + execsql.ToString());
                 return 0;
             }
         }
 
         public int ExecSql() {
-            return 0;
+            execsql.Append(sql);
+            execsql.Append(values);
+            execsql.Append(")");
+
+            try {
+                conn.ConnectionString = ConnectionResolver.GetConnectionString(_connstring);
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = execsql.ToString();
+
+                return cmd.ExecuteNonQuery();
+            } finally {
+                Release();
+            }
         }
 
         public void Release() {

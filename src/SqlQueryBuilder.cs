@@ -168,7 +168,7 @@ using System.Data;
                 // No reader exists on this path to close the connection, so it is closed here
                 // before the null result is returned.
                 conn.Close();
-                ErrorLogger.Write("select query reader", e + "\r\n" + _sql.ToString());
+                ErrorLogger.LogError("select query reader", e + "\r\n" + _sql.ToString());
                 return null;
             }
 
@@ -195,7 +195,7 @@ using System.Data;
 
                 return dt;
             } catch(SqlException e) {
-                ErrorLogger.Write("select data table", e + "\r\n" + _sql.ToString());
+                ErrorLogger.LogError("select data table", e + "\r\n" + _sql.ToString());
                 return null;
             }
         }
@@ -235,7 +235,7 @@ using System.Data;
                 // Release.
                 return cmd.ExecuteScalar();
             } catch(SqlException e) {
-                ErrorLogger.Write("select exec scalar", e + "\r\n" + _sql.ToString());
+                ErrorLogger.LogError("select exec scalar", e + "\r\n" + _sql.ToString());
                 return null;
             }
         }

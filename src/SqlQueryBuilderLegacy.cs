@@ -1,6 +1,6 @@
 /*
  * Builds and runs parameterized SQL Server SELECT statements in the same way as SqlQueryBuilder,
- * but types parameters through DbTypeMapper. _from names the table and _keys the selected columns.
+ * but types parameters through SqlDbTypeMapper. _from names the table and _keys the selected columns.
  * Add calls collect equality conditions in _where, and Top or Limit set a suffix in _top. Each
  * execution method joins "SELECT keys FROM table", the conditions and the suffix into _sb_whereval
  * and runs it on the shared command. SqlExceptions are logged with that text and returned as null.
@@ -105,7 +105,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
 
             cmd.Parameters.Add(param);
             // Example: Add("id",5,Int) then Add("state",1,Int) give " WHERE [id]=@id AND
@@ -122,7 +122,7 @@ using System.Data;
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
-            param.SqlDbType = DbTypeMapper.ToSqlDbType(type);
+            param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
             param.Size = size;
 
             cmd.Parameters.Add(param);
@@ -161,7 +161,7 @@ using System.Data;
                 // No reader was created on this path, so the connection is closed here before null
                 // is returned.
                 conn.Close();
-                ErrorLogger.Write("select query Reader " , e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select query Reader " , e + "\r\n" + _sb_whereval.ToString());
                 return null;
             }
         }
@@ -187,7 +187,7 @@ using System.Data;
 
                 return dt;
             } catch(SqlException e) {
-                ErrorLogger.Write("select data table", e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select data table", e + "\r\n" + _sb_whereval.ToString());
                 return null;
             }
         }
@@ -225,7 +225,7 @@ using System.Data;
                 // connection stays open until Release.
                 return cmd.ExecuteScalar();
             } catch(SqlException e) {
-                ErrorLogger.Write("select exec scalar" , e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select exec scalar" , e + "\r\n" + _sb_whereval.ToString());
                 return null;
             }
         }

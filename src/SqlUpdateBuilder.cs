@@ -118,7 +118,7 @@ using System.Data;
             catch(SqlException e) {
                 // Both the log category and the message text come from ResourceStrings2. Failure
                 // is reported as 0 affected rows, and finally still releases.
-                ErrorLogger.Write(ResourceStrings2.GetString(-1056036729), e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036501), _table, _colm, _cond));
+                ErrorLogger.LogError(ResourceStrings2.GetString(-1056036729), e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036501), _table, _colm, _cond));
                 return 0;
             }
             finally {

@@ -31,12 +31,12 @@ internal sealed class SqliteDatabase : ICommandExecutor
         return new SQLiteSelectBuilder(connectText, tableName);
     }
 
-    public IQueryWriter CreateInsertBuilder(string dbConnectText, string tableName)
+    public IQueryWriter Insert(string dbConnectText, string tableName)
     {
         return new SQLiteInsertBuilder(dbConnectText, tableName);
     }
 
-    public IQueryWriter CreateInsertBuilder(string tableName)
+    public IQueryWriter Insert(string tableName)
     {
         return new SQLiteInsertBuilder(connectText, tableName);
     }
@@ -159,7 +159,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
         catch (SQLiteException ex)
         {
             SQConnection.Close();
-            ErrorLogger.WriteLog("SQliteHelper-ExecuteReader", ex.Message + "<br>" + SQLString);
+            ErrorLogger.LogError("SQliteHelper-ExecuteReader", ex.Message + "<br>" + SQLString);
             return null;
         }
         finally { SQCommand.Dispose(); }
@@ -189,7 +189,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
         }
         catch (SQLiteException ex)
         {
-            ErrorLogger.WriteLog(string.Format(ResourceStrings2.GetString(-1056036646), dbConnectText), ex.Message + "<br>" + SQLString);
+            ErrorLogger.LogError(string.Format(ResourceStrings2.GetString(-1056036646), dbConnectText), ex.Message + "<br>" + SQLString);
             return null;
         }
         finally
@@ -221,7 +221,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
         }
         catch (SQLiteException ex)
         {
-            ErrorLogger.WriteLog(string.Format(ResourceStrings2.GetString(-1056036855), dbConnectText), ex.Message + "<br>" + SQLString);
+            ErrorLogger.LogError(string.Format(ResourceStrings2.GetString(-1056036855), dbConnectText), ex.Message + "<br>" + SQLString);
             return null;
         }
         finally
@@ -254,7 +254,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
         }
         catch (SQLiteException ex)
         {
-            ErrorLogger.WriteLog(string.Format(ResourceStrings2.GetString(-1056036812), dbConnectText), ex.Message + "<br>" + SQLString);
+            ErrorLogger.LogError(string.Format(ResourceStrings2.GetString(-1056036812), dbConnectText), ex.Message + "<br>" + SQLString);
             return 0;
         }
         finally

@@ -254,7 +254,7 @@ internal static class StringUtils
     public static bool SendVerificationMail(string subject, string body, string from, string to)
     {
         bool result = true;
-        object mailConfig = DataAccessFactory.GetProvider().Execute(ResourceStrings2.GetString(-1056032787), ResourceStrings2.GetString(-1056042050), ResourceStrings2.GetString(-1056042035)).OrderBy(ResourceStrings2.GetString(-1056042022)).ThenBy();
+        object mailConfig = DataAccessFactory.GetProvider().Execute(ResourceStrings2.GetString(-1056032787), ResourceStrings2.GetString(-1056042050), ResourceStrings2.GetString(-1056042035)).OrderBy(ResourceStrings2.GetString(-1056042022)).ExecScalar();
         if (mailConfig == null)
         {
             return false;
@@ -272,7 +272,7 @@ internal static class StringUtils
         mail.SetPassword(configParts[2]);
         if (!mail.Send())
         {
-            ErrorLogger.WriteLog(ResourceStrings2.GetString(-1056041999), mail.GetErrorMessage());
+            ErrorLogger.LogError(ResourceStrings2.GetString(-1056041999), mail.GetErrorMessage());
             result = false;
         }
         return result;

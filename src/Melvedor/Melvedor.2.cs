@@ -37,9 +37,14 @@ namespace Melvedor
 		private ToolStripButton importTableButton;
 
 		private ToolStripButton exportPdmButton;
+
+		private ToolStripButton dataTransferButton;
+
+		private ToolStripButton encodingButton;
 		public MainForm(string path)
 		{
 			InitializeComponent();
+			this.dockPanel.Theme = new PanelTheme(this.dockPanel.Theme);
 			StaticDefaults.cf(path);
 		}
 		private void NewButton_Click(object sender, EventArgs e)
@@ -162,7 +167,7 @@ namespace Melvedor
 				}
 				else
 				{
-					config.Path = path.Substring(0, path.LastIndexOf('\\') + 1) + form.GetDatabase().Name + "_Temp";
+					config.Path = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1) + form.GetDatabase().Name + "_Temp";
 					if (!Directory.Exists(config.Path))
 					{
 						Directory.CreateDirectory(config.Path);
@@ -189,6 +194,7 @@ namespace Melvedor
 				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
 				DatabaseInfoForm infoForm = new DatabaseInfoForm(form.GetDatabase());
 				infoForm.ShowDialog();
+				form.Refresh();
 			}
 			catch (Exception ex)
 			{
@@ -246,6 +252,8 @@ namespace Melvedor
 			this.generateConfigButton = new ToolStripButton();
 			this.exportPdmButton = new ToolStripButton();
 			this.aboutButton = new ToolStripButton();
+			this.dataTransferButton = new ToolStripButton();
+			this.encodingButton = new ToolStripButton();
 			this.dockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
 			this.toolStrip.SuspendLayout();
 			base.SuspendLayout();
@@ -262,6 +270,8 @@ namespace Melvedor
 				this.sqlScriptButton,
 				this.generateConfigButton,
 				this.exportPdmButton,
+				this.dataTransferButton,
+				this.encodingButton,
 				this.aboutButton
 			});
 			this.toolStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
@@ -335,6 +345,14 @@ namespace Melvedor
 			this.aboutButton.Size = new Size(23, 20);
 			this.aboutButton.Text = "关于";
 			this.aboutButton.Click += new EventHandler(this.AboutButton_Click);
+			this.dataTransferButton.DisplayStyle = ToolStripItemDisplayStyle.Text;
+			this.dataTransferButton.Name = "dataTransferButton";
+			this.dataTransferButton.Text = "数据转移";
+			this.dataTransferButton.Click += new EventHandler(this.DataTransferButton_Click);
+			this.encodingButton.DisplayStyle = ToolStripItemDisplayStyle.Text;
+			this.encodingButton.Name = "encodingButton";
+			this.encodingButton.Text = "编码转换";
+			this.encodingButton.Click += new EventHandler(this.EncodingButton_Click);
 			this.dockPanel.ActiveAutoHideContent = null;
 			this.dockPanel.Dock = DockStyle.Fill;
 			this.dockPanel.Location = new Point(0, 0);
@@ -954,7 +972,7 @@ internal interface IQueryWriter
 	IQueryWriter Append(string name, object value, ParameterType type);
 	IQueryWriter Append(string name, object value, ParameterType type, int size);
 	int Count();
-	int Total();
+	int ExecSql();
 }
 
 internal interface IQueryFormatter
@@ -974,14 +992,15 @@ internal interface IStatementBuilder
 	IStatementBuilder Add(string name, object value, ParameterType type);
 	IStatementBuilder Add(string name, object value, ParameterType type, int size);
 	IStatementBuilder OrderBy(string order);
+	object ExecScalar();
 }
 
 internal interface IClauseBuilder
 {
 	IClauseBuilder Append(string name, object value, ParameterType type);
 	IClauseBuilder Append(string name, object value, ParameterType type, int size);
-	IClauseBuilder AppendCondition(string name, object value, ParameterType type);
-	IClauseBuilder AppendCondition(string name, object value, ParameterType type, int size);
+	IClauseBuilder Where(string name, object value, ParameterType type);
+	IClauseBuilder Where(string name, object value, ParameterType type, int size);
 	int Count();
 }
 
@@ -990,6 +1009,9 @@ internal interface ICommandExecutor
 	IStatementBuilder Execute(string first, string second, string third);
 	int ExecuteCommand(string connection, CommandType commandType, string commandText);
 	int ExecuteCommand(CommandType commandType, string commandText);
+	IQueryWriter Insert(string connection, string table);
+	object ExecuteScalar(string connection, CommandType commandType, string commandText);
+	IDataReader ExecuteReader(string connection, CommandType commandType, string commandText);
 }
 
 internal interface IDatabaseSettings
