@@ -47,7 +47,7 @@ using MySql.Data.MySqlClient;
 
             cmd.Parameters.Add(ParameterFactory.CreateParameter(Colm, type, val));
             // Example: Append("name",…) then Append("age",…) on table t leave sql as "INSERT INTO
-            // t(name,age" and values as " VALUES(?name,?age". Each placeholder is ? followed by
+            // t(name,age" and values as ") VALUES(?name,?age". Each placeholder is ? followed by
             // the column name, which the parameter made by ParameterFactory has to match for
             // MySql.Data to bind it.
             if(sql.Length == 0) {
@@ -55,7 +55,7 @@ using MySql.Data.MySqlClient;
                 sql.Append(_key);
                 sql.Append("(");
                 sql.Append(Colm);
-                values.Append(" VALUES(?");
+                values.Append(") VALUES(?");
                 values.Append(Colm);
             }
             else {
@@ -81,7 +81,7 @@ using MySql.Data.MySqlClient;
                 sql.Append(_key);
                 sql.Append("(");
                 sql.Append(Colm);
-                values.Append(" VALUES(?");
+                values.Append(") VALUES(?");
                 values.Append(Colm);
             }
             else {
