@@ -14,7 +14,7 @@ namespace Melvedor
         {
             "CREATE TABLE IF NOT EXISTS DesignDatabase (Id TEXT, Name TEXT, Describe TEXT, Time DATETIME)",
             "CREATE TABLE IF NOT EXISTS DesignTable (Position INTEGER, Id TEXT, Name TEXT, Describe TEXT, X INTEGER, Y INTEGER)",
-            "CREATE TABLE IF NOT EXISTS DesignColumn (TablePosition INTEGER, Position INTEGER, Name TEXT, Describe TEXT, Type TEXT, Length INTEGER, DefaultValue TEXT, IsPrimary INTEGER, IsNull INTEGER, IsAuto INTEGER, IndexName TEXT)"
+            "CREATE TABLE IF NOT EXISTS DesignColumn (TablePosition INTEGER, Position INTEGER, Name TEXT, Describe TEXT, Type TEXT, Length INTEGER, DefaultValue TEXT, IsPrimary INTEGER, Nullable INTEGER, IsAuto INTEGER, IndexName TEXT)"
         };
 
         public void SaveDatabase(Database database)
@@ -56,7 +56,7 @@ namespace Melvedor
                         .Append("Length", column.Length, ParameterType.Int)
                         .Append("DefaultValue", column.Default, ParameterType.Varchar)
                         .Append("IsPrimary", column.Primary ? 1 : 0, ParameterType.Int)
-                        .Append("IsNull", column.Null ? 1 : 0, ParameterType.Int)
+                        .Append("Nullable", column.Null ? 1 : 0, ParameterType.Int)
                         .Append("IsAuto", column.Auto ? 1 : 0, ParameterType.Int)
                         .Append("IndexName", column.Index, ParameterType.Varchar)
                         .ExecSql();
@@ -94,7 +94,7 @@ namespace Melvedor
                 column.Length = Convert.ToInt32(row["Length"]);
                 column.Default = Text(row["DefaultValue"]);
                 column.Primary = Convert.ToInt32(row["IsPrimary"]) != 0;
-                column.Null = Convert.ToInt32(row["IsNull"]) != 0;
+                column.Null = Convert.ToInt32(row["Nullable"]) != 0;
                 column.Auto = Convert.ToInt32(row["IsAuto"]) != 0;
                 column.Index = Text(row["IndexName"]);
                 database.Tables[Convert.ToInt32(row["TablePosition"])].Columns.Add(column);
