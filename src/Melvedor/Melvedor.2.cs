@@ -363,8 +363,8 @@ namespace Melvedor
 			base.AutoScaleDimensions = new SizeF(6f, 12f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size(482, 300);
-			base.Controls.Add(this.toolStrip);
 			base.Controls.Add(this.dockPanel);
+			base.Controls.Add(this.toolStrip);
 			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
 			base.IsMdiContainer = true;
 			base.Margin = new Padding(3, 2, 3, 2);
