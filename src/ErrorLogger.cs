@@ -2,7 +2,7 @@
  * Writes one log row per call through the insert builder returned by
  * DataAccessFactory.GetProvider. Every method takes a table name and a message, generates a fresh
  * id, and appends five values (table name, id, current time, message and a level string) before
- * calling Insert. The methods differ only in the second Insert argument and the level string.
+ * calling ExecSql. The methods differ only in the second Insert argument and the level string.
  * Nothing here catches exceptions, so a failure while writing the log row propagates to the
  * caller, including the catch blocks in the access classes that call LogError.
  */

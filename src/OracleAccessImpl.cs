@@ -1,9 +1,9 @@
 /*
  * Builds and runs one parameterised Oracle SELECT per instance. The fluent setters (From, Where,
  * Add, Top, Limit, OrderBy) fill string fields and add OracleParameters to the shared
- * objDBCommand. An executing method (QueryReader, QueryTable, Scalar) then opens conn and appends
+ * objDBCommand. An executing method (QueryReader, QueryTable, ExecScalar) then opens conn and appends
  * the table query, the condition text and the limit text to sql, in that order, before running the
- * command. QueryArray and QueryCount wrap QueryReader and Scalar. An OracleException is logged
+ * command. QueryArray and QueryCount wrap QueryReader and ExecScalar. An OracleException is logged
  * through ErrorLogger together with the SQL text and turned into a null result, and
  * DisToConnection releases the command and connection.
  */
