@@ -130,11 +130,7 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
         OracleCommand cmd = new OracleCommand();
         try
         {
-            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
-            conn.Open();
-            cmd.Connection = conn;
-            cmd.CommandType = commandType;
-            cmd.CommandText = commandText;
+            Open(conn, cmd, connectionStr, commandType, commandText);
             // The reader owns the connection and closes it when it is disposed.
             return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
@@ -156,11 +152,7 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
         OracleCommand cmd = new OracleCommand();
         try
         {
-            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
-            conn.Open();
-            cmd.Connection = conn;
-            cmd.CommandType = commandType;
-            cmd.CommandText = commandText;
+            Open(conn, cmd, connectionStr, commandType, commandText);
             DataTable table = new DataTable();
             new OracleDataAdapter(cmd).Fill(table);
             return table;
@@ -183,11 +175,7 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
         OracleCommand cmd = new OracleCommand();
         try
         {
-            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
-            conn.Open();
-            cmd.Connection = conn;
-            cmd.CommandType = commandType;
-            cmd.CommandText = commandText;
+            Open(conn, cmd, connectionStr, commandType, commandText);
             return cmd.ExecuteScalar();
         }
         catch (OracleException ex)
@@ -208,11 +196,7 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
         OracleCommand cmd = new OracleCommand();
         try
         {
-            conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
-            conn.Open();
-            cmd.Connection = conn;
-            cmd.CommandType = commandType;
-            cmd.CommandText = commandText;
+            Open(conn, cmd, connectionStr, commandType, commandText);
             return cmd.ExecuteNonQuery();
         }
         catch (OracleException ex)
@@ -225,6 +209,18 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
             cmd.Dispose();
             conn.Close();
         }
+    }
+
+    /// <summary>
+    /// Opens conn on the resolved connection string and readies cmd to run commandText on it.
+    /// </summary>
+    private static void Open(OracleConnection conn, OracleCommand cmd, string connectionStr, CommandType commandType, string commandText)
+    {
+        conn.ConnectionString = ConnectionResolver.GetConnectionString(connectionStr);
+        conn.Open();
+        cmd.Connection = conn;
+        cmd.CommandType = commandType;
+        cmd.CommandText = commandText;
     }
 
     public bool TestConnection(string connectionStr)

@@ -99,11 +99,7 @@ using System.Data.SqlClient;
             SqlConnection conn = new SqlConnection();
             SqlCommand cmd = new SqlCommand();
             try {
-                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
-                conn.Open();
-                cmd.Connection = conn;
-                cmd.CommandType = type;
-                cmd.CommandText = sql;
+                Open(conn, cmd, connstring, type, sql);
                 // The reader owns the connection and closes it when it is disposed.
                 return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             } catch(SqlException e) {
@@ -119,11 +115,7 @@ using System.Data.SqlClient;
             SqlConnection conn = new SqlConnection();
             SqlCommand cmd = new SqlCommand();
             try {
-                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
-                conn.Open();
-                cmd.Connection = conn;
-                cmd.CommandType = type;
-                cmd.CommandText = sql;
+                Open(conn, cmd, connstring, type, sql);
                 DataTable dt = new DataTable();
                 new SqlDataAdapter(cmd).Fill(dt);
                 return dt;
@@ -140,11 +132,7 @@ using System.Data.SqlClient;
             SqlConnection conn = new SqlConnection();
             SqlCommand cmd = new SqlCommand();
             try {
-                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
-                conn.Open();
-                cmd.Connection = conn;
-                cmd.CommandType = type;
-                cmd.CommandText = sql;
+                Open(conn, cmd, connstring, type, sql);
                 return cmd.ExecuteScalar();
             } catch(SqlException e) {
                 ErrorLogger.LogError("sql execute scalar", e.Message + "\r\n" + sql);
@@ -159,11 +147,7 @@ using System.Data.SqlClient;
             SqlConnection conn = new SqlConnection();
             SqlCommand cmd = new SqlCommand();
             try {
-                conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
-                conn.Open();
-                cmd.Connection = conn;
-                cmd.CommandType = type;
-                cmd.CommandText = sql;
+                Open(conn, cmd, connstring, type, sql);
                 return cmd.ExecuteNonQuery();
             } catch(SqlException e) {
                 ErrorLogger.LogError("sql execute command", e.Message + "\r\n" + sql);
@@ -172,6 +156,17 @@ using System.Data.SqlClient;
                 cmd.Dispose();
                 conn.Close();
             }
+        }
+
+        /// <summary>
+        /// Opens conn on the resolved connection string and readies cmd to run sql on it.
+        /// </summary>
+        private static void Open(SqlConnection conn, SqlCommand cmd, string connstring, CommandType type, string sql) {
+            conn.ConnectionString = ConnectionResolver.GetConnectionString(connstring);
+            conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandType = type;
+            cmd.CommandText = sql;
         }
 
         public bool TestConnection(string connstring) {
