@@ -35,22 +35,24 @@ namespace Melvedor
     /// </summary>
     public static class DataTypeCatalog
     {
+        private static readonly DataType[] Types =
+        {
+            new DataType("Int", "int"),
+            new DataType("Integer", "int"),
+            new DataType("Long", "bigint"),
+            new DataType("Int64", "bigint"),
+            new DataType("Guid", "int"),
+            new DataType("String", "varchar"),
+            new DataType("Boolean", "bit"),
+            new DataType("Double", "float"),
+            new DataType("Float", "real"),
+            new DataType("Decimal", "decimal"),
+            new DataType("DateTime", "datetime")
+        };
+
         public static List<DataType> LoadDataTypes()
         {
-            return new List<DataType>
-            {
-                new DataType("Int", "int"),
-                new DataType("Integer", "int"),
-                new DataType("Long", "bigint"),
-                new DataType("Int64", "bigint"),
-                new DataType("Guid", "int"),
-                new DataType("String", "varchar"),
-                new DataType("Boolean", "bit"),
-                new DataType("Double", "float"),
-                new DataType("Float", "real"),
-                new DataType("Decimal", "decimal"),
-                new DataType("DateTime", "datetime")
-            };
+            return new List<DataType>(Types);
         }
 
         /// <summary>
@@ -59,7 +61,7 @@ namespace Melvedor
         /// </summary>
         public static string SqlTypeOf(Column column)
         {
-            foreach (DataType type in LoadDataTypes())
+            foreach (DataType type in Types)
             {
                 if (string.Equals(type.GetName(), column.Type, StringComparison.OrdinalIgnoreCase))
                 {
