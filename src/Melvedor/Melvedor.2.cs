@@ -69,7 +69,7 @@ namespace Melvedor
 		{
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				if (!File.Exists(form.GetDatabase().Path))
 				{
 					string text = form.Text + ".db";
@@ -100,7 +100,7 @@ namespace Melvedor
 		{
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				string text = form.Text + ".db";
 				SaveFileDialog sfd = new SaveFileDialog();
 				sfd.DefaultExt = ".db";
@@ -145,7 +145,7 @@ namespace Melvedor
 		{
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				ConnectionForm connectionForm = new ConnectionForm(form);
 				connectionForm.ShowDialog();
 			}
@@ -159,7 +159,7 @@ namespace Melvedor
 			try
 			{
 				Config config = new Config();
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				string path = form.GetDatabase().Path;
 				if (string.IsNullOrEmpty(path))
 				{
@@ -191,7 +191,7 @@ namespace Melvedor
 		{
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				DatabaseInfoForm infoForm = new DatabaseInfoForm(form.GetDatabase());
 				infoForm.ShowDialog();
 				form.Refresh();
@@ -213,7 +213,7 @@ namespace Melvedor
 		{
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocument.DockHandler.Form;
+				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				string text = form.Text + ".pdm";
 				SaveFileDialog sfd = new SaveFileDialog();
 				sfd.DefaultExt = ".pdm";

@@ -4,7 +4,9 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Melvedor.Tests
@@ -67,6 +69,45 @@ namespace Melvedor.Tests
                 new object[] { price.Type, price.Length, price.Primary, price.Null, price.Auto, price.Default, price.Describe });
             Assert.True(items.Columns[1].Primary);
             Assert.False(items.Columns[1].Null);
+        }
+
+        [Fact]
+        public void ToolbarActsOnTheDesignShownLastAndAfterASwitchOnTheOneSwitchedTo()
+        {
+            Database shop = TwoTableDesign(), hr = TwoTableDesign();
+            hr.Name = "HR";
+            using (MainForm main = Database.Open("."))
+            {
+                main.Show();
+                DockPanel panel = main.Controls.OfType<DockPanel>().Single();
+                ToolStripItem script = main.Controls.OfType<ToolStrip>().Single().Items["toolStripButton5"];
+                TableDiagramForm shopDiagram = new TableDiagramForm(shop, ".") { Text = shop.Name };
+                shopDiagram.Show(panel);
+                new TableDiagramForm(hr, ".") { Text = hr.Name }.Show(panel);
+
+                Assert.Equal("SQL脚本-HR", ClickAndCloseDialog(script));
+                shopDiagram.Activate();
+                Assert.Equal("SQL脚本-Shop", ClickAndCloseDialog(script));
+            }
+        }
+
+        /// <summary>Clicks a toolbar button and closes the modal dialog it opens; returns its title.</summary>
+        private static string ClickAndCloseDialog(ToolStripItem button)
+        {
+            string title = null;
+            EventHandler close = (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    title = dialog.Text;
+                    dialog.Close();
+                }
+            };
+            Application.Idle += close;
+            button.PerformClick();
+            Application.Idle -= close;
+            return title;
         }
 
         [Fact]
