@@ -6,7 +6,8 @@ namespace Melvedor
 {
     /// <summary>
     /// Lists the tables of a design and takes the name of a new one; 导入 opens ImportTable for the
-    /// table chosen, or for the new table after adding it to the design.
+    /// table chosen, or for the new table after adding it to the design. A new table that the
+    /// import left without columns leaves the design again when ImportTable closes.
     /// </summary>
     internal sealed class DatabaseInfoForm : Form
     {
@@ -73,6 +74,7 @@ namespace Melvedor
 
         private void ImportButton_Click(object sender, EventArgs e)
         {
+            int count = database.Tables.Count;
             Table table = ChooseTable();
             if (table == null)
             {
@@ -80,6 +82,10 @@ namespace Melvedor
                 return;
             }
             new UML.ImportTable(database.Name, table).ShowDialog(this);
+            if (database.Tables.Count > count && table.Columns.Count == 0)
+            {
+                database.DeleteTable(table.Name);
+            }
             newTableTextBox.Text = string.Empty;
             ListTables();
         }

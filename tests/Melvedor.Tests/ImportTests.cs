@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using Npgsql;
 using Xunit;
 
@@ -32,6 +33,58 @@ namespace Melvedor.Tests
             {
                 Execute("DROP TABLE " + table);
             }
+        }
+
+        [Fact]
+        public void ImportDialogKeepsANewTableOnlyWhenTheImportFilledIt()
+        {
+            string table = "staff_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Execute("CREATE TABLE " + table + " (id integer PRIMARY KEY)");
+            try
+            {
+                Database design = DesignerTests.TwoTableDesign();
+                design.AddTable(new Table { Name = "Empty" });
+                using (DatabaseInfoForm form = new DatabaseInfoForm(design))
+                {
+                    form.Show();
+                    ImportThrough(form, table + "_none", TestDatabases.PostgreSql);
+                    ImportThrough(form, "Empty", null);
+                    ImportThrough(form, table, TestDatabases.PostgreSql);
+                }
+
+                Assert.Equal(new[] { "Orders", "Items", "Empty", table }, design.Tables.Select(t => t.Name));
+                Assert.Equal("id", design.Tables[3].Columns.Single().Name);
+            }
+            finally
+            {
+                Execute("DROP TABLE " + table);
+            }
+        }
+
+        /// <summary>
+        /// Types a table name into DatabaseInfoForm and presses 导入; in the ImportTable dialog that
+        /// opens, imports from PostgreSQL over connection (none when null), then closes it.
+        /// </summary>
+        private static void ImportThrough(DatabaseInfoForm form, string tableName, string connection)
+        {
+            form.Controls.OfType<TextBox>().Single().Text = tableName;
+            EventHandler import = (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.OfType<UML.ImportTable>().FirstOrDefault();
+                if (dialog != null)
+                {
+                    if (connection != null)
+                    {
+                        dialog.Controls.OfType<ComboBox>().Single().Text = "PostgreSQL";
+                        dialog.Controls.OfType<TextBox>().Single().Text = connection;
+                        dialog.Controls.OfType<Button>().Single().PerformClick();
+                    }
+                    dialog.Close();
+                }
+            };
+            Application.Idle += import;
+            form.Controls.OfType<Button>().Single().PerformClick();
+            Application.Idle -= import;
         }
 
         private static void Execute(string sql)
