@@ -42,7 +42,7 @@ internal sealed class ParameterFactory
             case ParameterType.Long:
                 return MySqlDbType.Int64;
             case ParameterType.Byte:
-                return MySqlDbType.Byte;
+                return MySqlDbType.UByte;
             case ParameterType.Bool:
                 return MySqlDbType.Bit;
             case ParameterType.Char:

@@ -81,14 +81,14 @@ namespace Melvedor.Tests
         public void MySqlInsertBuilderWritesRowsAndSkipsNullValues()
         {
             string table = "people_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Execute("CREATE TABLE " + table + " (id INT, name VARCHAR(20) DEFAULT 'none', born DATETIME)");
+            Execute("CREATE TABLE " + table + " (id INT, name VARCHAR(20) DEFAULT 'none', born DATETIME, level TINYINT UNSIGNED)");
             try
             {
                 DateTime born = new DateTime(1990, 5, 6, 7, 8, 9);
-                Assert.Equal(1, new MySqlInsertBuilder(TestDatabases.MySql, table).Append("id", 1, ParameterType.Int).Append("name", "Ann", ParameterType.Varchar).Append("born", born, ParameterType.DateTime).Count());
+                Assert.Equal(1, new MySqlInsertBuilder(TestDatabases.MySql, table).Append("id", 1, ParameterType.Int).Append("name", "Ann", ParameterType.Varchar).Append("born", born, ParameterType.DateTime).Append("level", (byte)200, ParameterType.Byte).Count());
                 Assert.Equal(1, new MySqlInsertBuilder(TestDatabases.MySql, table).Append("id", 2, ParameterType.Int).Append("name", null, ParameterType.Varchar).ExecSql());
 
-                Assert.Equal("Ann", Execute("SELECT name FROM " + table + " WHERE id = 1 AND born = '1990-05-06 07:08:09'"));
+                Assert.Equal("Ann", Execute("SELECT name FROM " + table + " WHERE id = 1 AND born = '1990-05-06 07:08:09' AND level = 200"));
                 Assert.Equal("none", Execute("SELECT name FROM " + table + " WHERE id = 2"));
                 Assert.Throws<MySqlException>(() => new MySqlInsertBuilder(TestDatabases.MySql, table).Append("missing", 1, ParameterType.Int).ExecSql());
             }
