@@ -118,6 +118,7 @@ internal sealed class EncodingForm : System.Windows.Forms.Form
         // 
         // btn_Base
         // 
+        this.btn_Base.AutoSize = true;
         this.btn_Base.Location = new System.Drawing.Point(78, 274);
         this.btn_Base.Name = "btn_Base";
         this.btn_Base.Size = new System.Drawing.Size(75, 23);
@@ -128,6 +129,7 @@ internal sealed class EncodingForm : System.Windows.Forms.Form
         // 
         // btn_oBase
         // 
+        this.btn_oBase.AutoSize = true;
         this.btn_oBase.Location = new System.Drawing.Point(202, 274);
         this.btn_oBase.Name = "btn_oBase";
         this.btn_oBase.Size = new System.Drawing.Size(75, 23);
