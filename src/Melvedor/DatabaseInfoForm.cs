@@ -6,8 +6,7 @@ namespace Melvedor
 {
     /// <summary>
     /// Lists the tables of a design and takes the name of a new one; 导入 opens ImportTable for the
-    /// table chosen, or for the new table after adding it to the design. A new table that the
-    /// import left without columns leaves the design again when ImportTable closes.
+    /// table chosen, or for the new table, which joins the design only when the import filled it.
     /// </summary>
     internal sealed class DatabaseInfoForm : Form
     {
@@ -46,9 +45,9 @@ namespace Melvedor
         }
 
         /// <summary>
-        /// The table to import into: the one named in the new-table box, added to the design (at a
-        /// free place of the diagram) when it has no table of that name yet, else the one chosen in
-        /// the list, else null.
+        /// The table to import into: the one named in the new-table box, a new one (placed at a free
+        /// place of the diagram, not yet added) when the design has no table of that name, else the
+        /// one chosen in the list, else null.
         /// </summary>
         internal Table ChooseTable()
         {
@@ -68,13 +67,11 @@ namespace Melvedor
             table.Name = name;
             table.X = 30 + database.Tables.Count % 4 * 190;
             table.Y = 30 + database.Tables.Count / 4 * 220;
-            database.AddTable(table);
             return table;
         }
 
         private void ImportButton_Click(object sender, EventArgs e)
         {
-            int count = database.Tables.Count;
             Table table = ChooseTable();
             if (table == null)
             {
@@ -82,9 +79,9 @@ namespace Melvedor
                 return;
             }
             new UML.ImportTable(database.Name, table).ShowDialog(this);
-            if (database.Tables.Count > count && table.Columns.Count == 0)
+            if (table.Columns.Count > 0)
             {
-                database.DeleteTable(table.Name);
+                database.AddTable(table);
             }
             newTableTextBox.Text = string.Empty;
             ListTables();
