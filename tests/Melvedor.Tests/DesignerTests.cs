@@ -85,14 +85,17 @@ namespace Melvedor.Tests
                 shopDiagram.Show(panel);
                 new TableDiagramForm(hr, ".") { Text = hr.Name }.Show(panel);
 
-                Assert.Equal("SQL脚本-HR", ClickAndCloseDialog(script));
+                Assert.Equal("SQL脚本-HR", ClickAndCloseDialog(script.PerformClick, null));
                 shopDiagram.Activate();
-                Assert.Equal("SQL脚本-Shop", ClickAndCloseDialog(script));
+                Assert.Equal("SQL脚本-Shop", ClickAndCloseDialog(script.PerformClick, null));
             }
         }
 
-        /// <summary>Clicks a toolbar button and closes the modal dialog it opens; returns its title.</summary>
-        private static string ClickAndCloseDialog(ToolStripItem button)
+        /// <summary>
+        /// Clicks, and in the modal dialog that the click opens, does inDialog (when not null), then
+        /// closes it; returns the dialog's title.
+        /// </summary>
+        internal static string ClickAndCloseDialog(Action click, Action<Form> inDialog)
         {
             string title = null;
             EventHandler close = (sender, e) =>
@@ -101,11 +104,12 @@ namespace Melvedor.Tests
                 if (dialog != null)
                 {
                     title = dialog.Text;
+                    inDialog?.Invoke(dialog);
                     dialog.Close();
                 }
             };
             Application.Idle += close;
-            button.PerformClick();
+            click();
             Application.Idle -= close;
             return title;
         }

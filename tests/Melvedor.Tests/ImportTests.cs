@@ -68,23 +68,15 @@ namespace Melvedor.Tests
         private static void ImportThrough(DatabaseInfoForm form, string tableName, string connection)
         {
             form.Controls.OfType<TextBox>().Single().Text = tableName;
-            EventHandler import = (sender, e) =>
+            DesignerTests.ClickAndCloseDialog(form.Controls.OfType<Button>().Single().PerformClick, dialog =>
             {
-                Form dialog = Application.OpenForms.OfType<UML.ImportTable>().FirstOrDefault();
-                if (dialog != null)
+                if (connection != null)
                 {
-                    if (connection != null)
-                    {
-                        dialog.Controls.OfType<ComboBox>().Single().Text = "PostgreSQL";
-                        dialog.Controls.OfType<TextBox>().Single().Text = connection;
-                        dialog.Controls.OfType<Button>().Single().PerformClick();
-                    }
-                    dialog.Close();
+                    dialog.Controls.OfType<ComboBox>().Single().Text = "PostgreSQL";
+                    dialog.Controls.OfType<TextBox>().Single().Text = connection;
+                    dialog.Controls.OfType<Button>().Single().PerformClick();
                 }
-            };
-            Application.Idle += import;
-            form.Controls.OfType<Button>().Single().PerformClick();
-            Application.Idle -= import;
+            });
         }
 
         private static void Execute(string sql)
