@@ -162,7 +162,7 @@ sealed class TableEditorForm : Form
             return;
         }
 
-        if (gridview_column.Columns.Count < 1)
+        if (gridview_column.Rows.Count < 1)
         {
             MessageBox.Show(ResourceStrings2.GetString(-1056015221));
             return;
@@ -199,10 +199,10 @@ sealed class TableEditorForm : Form
                 // Describe, Type and Default null.
                 column.Describe = _row.Cells[1].Value == null ? string.Empty : _row.Cells[1].Value.ToString();
                 column.Type = _row.Cells[2].Value == null ? string.Empty : _row.Cells[2].Value.ToString();
-                // Convert.ToInt32 turns a null cell into 0. For text that is not a whole number it
-                // throws FormatException, which stops the save after the earlier rows were already
-                // added.
-                column.Length = Convert.ToInt32(_row.Cells[3].Value);
+                // A null cell, or text that is not a whole number, gives 0, as a blank cell does.
+                int length;
+                int.TryParse(Convert.ToString(_row.Cells[3].Value), out length);
+                column.Length = length;
                 // An empty or zero length becomes 1 only for the two types named by these resource
                 // strings. For example, a row of one of those types with a blank length cell is
                 // saved with Length 1, while any other type keeps 0.

@@ -89,7 +89,7 @@ internal sealed class TableOptionsForm : Form
                 // string.
                 item.Type = Convert.ToString(this.optionsGrid.Rows[i].Cells[2].Value);
                 item.Check = Convert.ToString(this.optionsGrid.Rows[i].Cells[3].Value);
-                item.Show = flag;
+                item.Show = !flag;
                 forms.AddOption(item);
             }
         }

@@ -67,9 +67,10 @@ namespace Melvedor
 		}
 		private void SaveButton_Click(object sender, EventArgs e)
 		{
+			TableDiagramForm form = null;
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
+				form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				if (!File.Exists(form.GetDatabase().Path))
 				{
 					string text = form.Text + ".db";
@@ -91,16 +92,17 @@ namespace Melvedor
 					storage2.SaveDatabase(form.GetDatabase());
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				MessageBox.Show("没有激活窗体。");
+				MessageBox.Show(form == null ? "没有激活窗体。" : "保存出错。" + ex.Message);
 			}
 		}
 		private void SaveAsButton_Click(object sender, EventArgs e)
 		{
+			TableDiagramForm form = null;
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
+				form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				string text = form.Text + ".db";
 				SaveFileDialog sfd = new SaveFileDialog();
 				sfd.DefaultExt = ".db";
@@ -114,9 +116,9 @@ namespace Melvedor
 					storage.SaveDatabase(form.GetDatabase());
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				MessageBox.Show("没有激活窗体。");
+				MessageBox.Show(form == null ? "没有激活窗体。" : "保存出错。" + ex.Message);
 			}
 		}
 		private void OpenButton_Click(object sender, EventArgs e)
@@ -211,9 +213,10 @@ namespace Melvedor
 		}
 		private void ExportPdmButton_Click(object sender, EventArgs e)
 		{
+			TableDiagramForm form = null;
 			try
 			{
-				TableDiagramForm form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
+				form = (TableDiagramForm)this.dockPanel.ActiveDocumentPane.ActiveContent.DockHandler.Form;
 				string text = form.Text + ".pdm";
 				SaveFileDialog sfd = new SaveFileDialog();
 				sfd.DefaultExt = ".pdm";
@@ -225,9 +228,9 @@ namespace Melvedor
 					ScriptExporter.WriteScriptFile(sfd.FileName, form.GetDatabase());
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				MessageBox.Show("没有激活窗体。");
+				MessageBox.Show(form == null ? "没有激活窗体。" : "导出PDM出错。" + ex.Message);
 			}
 		}
 		protected override void Dispose(bool disposing)
@@ -784,6 +787,7 @@ namespace Melvedor
 		}
 		public string GetPrimary()
 		{
+			this.primary = string.Empty;
 			foreach (Column current in this.Columns)
 			{
 				if (current.Primary)
@@ -869,6 +873,11 @@ namespace UML
 						if (selected == "PostgreSQL")
 						{
 							UtilityHolder.dm(this.table, this.databaseName);
+						}
+						else
+						{
+							this.resultLabel.Text = "不支持从该类型导入。";
+							return;
 						}
 					}
 					else

@@ -47,9 +47,10 @@ namespace Melvedor.Tests
                 using (DatabaseInfoForm form = new DatabaseInfoForm(design))
                 {
                     form.Show();
-                    ImportThrough(form, table + "_none", TestDatabases.PostgreSql);
-                    ImportThrough(form, "Empty", null);
-                    ImportThrough(form, table, TestDatabases.PostgreSql);
+                    ImportThrough(form, table + "_none", "PostgreSQL", TestDatabases.PostgreSql);
+                    ImportThrough(form, "Empty", null, null);
+                    Assert.NotEqual("导入成功", ImportThrough(form, "Lite", "SQLITE", null));
+                    ImportThrough(form, table, "PostgreSQL", TestDatabases.PostgreSql);
                 }
 
                 Assert.Equal(new[] { "Orders", "Items", "Empty", table }, design.Tables.Select(t => t.Name));
@@ -63,20 +64,27 @@ namespace Melvedor.Tests
 
         /// <summary>
         /// Types a table name into DatabaseInfoForm and presses 导入; in the ImportTable dialog that
-        /// opens, imports from PostgreSQL over connection (none when null), then closes it.
+        /// opens, imports from type (none when null), over connection when one is given, then
+        /// closes it and returns the dialog's result text.
         /// </summary>
-        private static void ImportThrough(DatabaseInfoForm form, string tableName, string connection)
+        private static string ImportThrough(DatabaseInfoForm form, string tableName, string type, string connection)
         {
+            string result = null;
             form.Controls.OfType<TextBox>().Single().Text = tableName;
             DesignerTests.ClickAndCloseDialog(form.Controls.OfType<Button>().Single().PerformClick, dialog =>
             {
-                if (connection != null)
+                if (type != null)
                 {
-                    dialog.Controls.OfType<ComboBox>().Single().Text = "PostgreSQL";
-                    dialog.Controls.OfType<TextBox>().Single().Text = connection;
+                    dialog.Controls.OfType<ComboBox>().Single().Text = type;
+                    if (connection != null)
+                    {
+                        dialog.Controls.OfType<TextBox>().Single().Text = connection;
+                    }
                     dialog.Controls.OfType<Button>().Single().PerformClick();
+                    result = dialog.Controls["labResult"].Text;
                 }
             });
+            return result;
         }
 
         private static void Execute(string sql)
