@@ -24,7 +24,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     /// </summary>
     private string strDBTableName = string.Empty;
     /// <summary>
-    /// Condition text built by Add and replaced by OrderBy; it is appended after the table query.
+    /// Condition text built by Add and extended by OrderBy; it is appended after the table query.
     /// </summary>
     private string whereCommand = string.Empty;
     private string selectCommand = string.Empty;
@@ -202,9 +202,8 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     /// <returns></returns>
     public IStatementBuilder OrderBy(string FieldName)
     {
-        // Assigns whereCommand, so text built earlier by Add is replaced, while the parameters
-        // already added stay on objDBCommand.
-        whereCommand = string.Format(ResourceStrings2.GetString(-1056036413), FieldName);
+        // Appends to whereCommand, so the conditions built earlier by Add stay before the order.
+        whereCommand += string.Format(ResourceStrings2.GetString(-1056036413), FieldName);
         return this;
     }
 
@@ -290,7 +289,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
             List<string> arr = new List<string>();
             // Only the first column of each row is read, converted with ToString; disposing dr at
             // the end of the using block closes the connection through CloseConnection.
-            while (dr.Read())
+            while (dr != null && dr.Read())
             {
                 arr.Add(dr[0].ToString());
             }
@@ -338,9 +337,9 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     public int QueryCount()
     {
         object res = ExecScalar();
-        // A null from Scalar, as returned after an error, becomes 0; otherwise Convert.ToInt32
-        // converts the boxed number, so a boxed decimal 42 becomes 42.
-        if (res == null)
+        // A null from Scalar, as returned after an error, or SQL NULL becomes 0; otherwise
+        // Convert.ToInt32 converts the boxed number, so a boxed decimal 42 becomes 42.
+        if (res == null || res == DBNull.Value)
         {
             return 0;
         }

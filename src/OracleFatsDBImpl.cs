@@ -115,9 +115,9 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
 
     public int ExecuteCount(string connectionStr, CommandType commandType, string commandText)
     {
-        // A null scalar becomes 0; any other value goes through Convert.ToInt32.
+        // A null scalar or SQL NULL becomes 0; any other value goes through Convert.ToInt32.
         object res = ExecuteScalar(connectionStr, commandType, commandText);
-        if (res == null)
+        if (res == null || res == DBNull.Value)
         {
             return 0;
         }

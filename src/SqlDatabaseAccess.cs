@@ -87,9 +87,9 @@ using System.Data.SqlClient;
 
         public int ExecuteInt(string connstring, CommandType type, string sql) {
             object val = ExecuteScalar(connstring, type, sql);
-            // A null scalar becomes 0; any other value goes through Convert.ToInt32, e.g. a long
-            // 12 gives 12.
-            if(val == null) {
+            // A null scalar or SQL NULL becomes 0; any other value goes through Convert.ToInt32,
+            // e.g. a long 12 gives 12.
+            if(val == null || val == DBNull.Value) {
                 return 0;
             }
             return Convert.ToInt32(val);

@@ -140,20 +140,20 @@ using System.Data;
         }
 
         public IStatementBuilder OrderBy(string colm) {
-            // Overwrites _where with a resource template filled with the column. Condition text
-            // from earlier Add calls is dropped, while their parameters stay on the command.
-            _where = string.Format(ResourceStrings2.GetString(-1056036413), colm);
+            // Appends a resource template filled with the column to _where, after the conditions
+            // from earlier Add calls.
+            _where += string.Format(ResourceStrings2.GetString(-1056036413), colm);
             return this;
         }
 
         public IDataReader QueryReader() {
             try {
                 conn.ConnectionString = ConnectionResolver.GetConnectionString(_connstring);
-                conn.Open();
 
                 _sql.Append(GetSql());
                 _sql.Append(_where);
                 _sql.Append(_limit);
+                conn.Open();
 
                 cmd.CommandText = _sql.ToString();
                 cmd.Connection = conn;
@@ -206,7 +206,7 @@ using System.Data;
             // rather than null.
             using(IDataReader rs = QueryReader()) {
                 List<string> list = new List<string>();
-                while(rs.Read()) {
+                while(rs != null && rs.Read()) {
                     list.Add(rs[0].ToString());
                 }
 
@@ -243,9 +243,9 @@ using System.Data;
         public int ExecInt() {
             object val = ExecScalar();
 
-            // A null scalar, from no rows or a logged SqlException, becomes 0; otherwise a value
-            // such as a long 42 converts to 42.
-            if(val == null) {
+            // A null scalar, from no rows, SQL NULL or a logged SqlException, becomes 0;
+            // otherwise a value such as a long 42 converts to 42.
+            if(val == null || val == DBNull.Value) {
                 return 0;
             }
 

@@ -135,19 +135,19 @@ using System.Data;
         }
 
         public IStatementBuilder OrderBy(string colm) {
-            // Replaces _where with a resource template filled with the column. Earlier condition
-            // text is lost, while the parameters added by Add remain on the command.
-            _where = string.Format(ResourceStrings2.GetString(-1056036413), colm);
+            // Appends a resource template filled with the column to _where, after the condition
+            // text added by Add.
+            _where += string.Format(ResourceStrings2.GetString(-1056036413), colm);
             return this;
         }
 
         public System.Data.IDataReader QueryReader() {
             try {
                 conn.ConnectionString = ConnectionResolver.GetConnectionString(connectString);
-                conn.Open();
                 _sb_whereval.Append(GetSql());
                 _sb_whereval.Append(_where);
                 _sb_whereval.Append(_top);
+                conn.Open();
 
                 cmd.CommandText = _sb_whereval.ToString();
                 cmd.Connection = conn;
@@ -197,7 +197,7 @@ using System.Data;
             // reader and with it the connection. An empty result gives a zero-length array.
             using(IDataReader rs = QueryReader()) {
                 List<string> list = new List<string>();
-                while(rs.Read()) {
+                while(rs != null && rs.Read()) {
                     list.Add(rs[0].ToString());
                 }
 
@@ -233,9 +233,9 @@ using System.Data;
         public int ExecInt() {
 
             object val = ExecScalar();
-            // A null scalar, from no rows or a logged SqlException, is reported as 0; otherwise
-            // Convert.ToInt32 converts the value, e.g. a long 7 becomes 7.
-            if(val == null) {
+            // A null scalar, from no rows, SQL NULL or a logged SqlException, is reported as 0;
+            // otherwise Convert.ToInt32 converts the value, e.g. a long 7 becomes 7.
+            if(val == null || val == DBNull.Value) {
                 return 0;
             }
 

@@ -66,17 +66,17 @@ using System.Data;
 
         public IClauseBuilder Where(string key, object value, ParameterType type) {
             SqlParameter param = new SqlParameter();
-            param.ParameterName = string.Format("@{0}", key);
+            param.ParameterName = string.Format("@w_{0}", key);
             param.Value = value;
             param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
 
-            // Example: Where("id",7,Int) gives " WHERE [id]=@id", and a second Where("kind",1,Int)
-            // adds " AND [kind]=@kind". These parameters join the same collection as the Append
-            // parameters.
+            // Example: Where("id",7,Int) gives " WHERE [id]=@w_id", and a second
+            // Where("kind",1,Int) adds " AND [kind]=@w_kind". These parameters join the same
+            // collection as the Append parameters, under their own names.
             if(_cond == string.Empty) {
-                _cond = string.Format(" WHERE [{0}]=@{0}", key);
+                _cond = string.Format(" WHERE [{0}]=@w_{0}", key);
             } else {
-                _cond += string.Format(" AND [{0}]=@{0}", key);
+                _cond += string.Format(" AND [{0}]=@w_{0}", key);
             }
 
             cmd.Parameters.Add(param);
@@ -86,16 +86,16 @@ using System.Data;
 
         public IClauseBuilder Where(string key, object value, ParameterType type, int size) {
             SqlParameter param = new SqlParameter();
-            param.ParameterName = string.Format("@{0}", key);
+            param.ParameterName = string.Format("@w_{0}", key);
             param.Value = value;
             // Same as the three-argument Where, with the parameter size also set.
             param.Size = size;
             param.SqlDbType = SqlDbTypeMapper.ToSqlDbType(type);
 
             if(_cond == string.Empty) {
-                _cond = string.Format(" WHERE [{0}]=@{0}", key);
+                _cond = string.Format(" WHERE [{0}]=@w_{0}", key);
             } else {
-                _cond += string.Format(" AND [{0}]=@{0}", key);
+                _cond += string.Format(" AND [{0}]=@w_{0}", key);
             }
 
             cmd.Parameters.Add(param);

@@ -128,7 +128,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
     public int GetScalar(string dbConnectText, CommandType ctextType, string SQLString)
     {
         object returnObj = ExecuteScalar(dbConnectText, ctextType, SQLString);
-        if (returnObj == null)
+        if (returnObj == null || returnObj == DBNull.Value)
         {
             return 0;
         }

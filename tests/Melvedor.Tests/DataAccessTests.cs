@@ -37,6 +37,7 @@ namespace Melvedor.Tests
 
             Assert.Equal(1, db.ExecuteTable(CommandType.Text, "SELECT * FROM people").Rows.Count);
             Assert.Equal(31, db.GetScalar(CommandType.Text, "SELECT age FROM people"));
+            Assert.Equal(0, db.GetScalar(CommandType.Text, "SELECT MAX(age) FROM people WHERE age > 99"));
             Assert.Equal("Ann", db.ExecuteScalar(CommandType.Text, "SELECT name FROM people"));
             using (IDataReader reader = db.ExecuteReader(CommandType.Text, "SELECT name FROM people"))
             {
