@@ -194,6 +194,8 @@ internal sealed class ImageProcessor
         System.Drawing.Brush b = new System.Drawing.SolidBrush(System.Drawing.Color.Green);
         g.DrawString(addText, f, b, 35, 35);
         g.Dispose();
+        f.Dispose();
+        b.Dispose();
 
         image.Save(newPath);
         image.Dispose();
@@ -212,6 +214,7 @@ internal sealed class ImageProcessor
         System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image);
         g.DrawImage(copyImage, new Rectangle(image.Width - copyImage.Width, image.Height - copyImage.Height, copyImage.Width, copyImage.Height), 0, 0, copyImage.Width, copyImage.Height, GraphicsUnit.Pixel);
         g.Dispose();
+        copyImage.Dispose();
 
         image.Save(newPath);
         image.Dispose();

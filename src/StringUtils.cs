@@ -186,12 +186,20 @@ internal static class StringUtils
     }
 
     /// <summary>
+    /// One generator for all codes: instances made in the same tick would share a seed.
+    /// </summary>
+    private static readonly Random CodeRandom = new Random();
+
+    /// <summary>
     /// 生成编号
     /// </summary>
     public static string GenerateRandomCode()
     {
-        Random rd = new Random();
-        return string.Format("{0}{1}", DateTime.Now.ToString("yyyyMMdd").Substring(2), rd.Next(1000, 9999));
+        Random rd = CodeRandom;
+        lock (rd)
+        {
+            return string.Format("{0}{1}", DateTime.Now.ToString("yyyyMMdd").Substring(2), rd.Next(1000, 9999));
+        }
     }
 
     /// <summary>
@@ -267,6 +275,10 @@ internal static class StringUtils
         mail.SetBody(body);
         string configText = DecryptDes(mailConfig.ToString(), ConnectionResolver.DefaultKey);
         string[] configParts = configText.Split(new char[] { '|' });
+        if (configParts.Length < 3)
+        {
+            return false;
+        }
         mail.SetHost(configParts[0]);
         mail.SetUserName(configParts[1]);
         mail.SetPassword(configParts[2]);
@@ -317,6 +329,8 @@ internal static class StringUtils
         Stream responseStream = response.GetResponseStream();
         StreamReader reader = new StreamReader(responseStream, Encoding.GetEncoding(encodingName));
         string result = reader.ReadToEnd();
+        reader.Close();
+        response.Close();
         return result;
     }
 
@@ -346,7 +360,11 @@ internal static class StringUtils
         }
         finally
         {
-            reader.Close();
+            if (reader != null)
+            {
+                reader.Close();
+            }
+            response.Close();
         }
         return result;
     }
