@@ -21,12 +21,12 @@ internal sealed class SqliteDatabase : ICommandExecutor
         return new SQLiteSelectBuilder(dbConnectText, tableName, fields);
     }
 
-    public IStatementBuilder CreateCommand(string tableName, string fields)
+    public IStatementBuilder CreateSelect(string tableName, string fields)
     {
         return new SQLiteSelectBuilder(connectText, tableName, fields);
     }
 
-    public IStatementBuilder CreateCommand(string tableName)
+    public IStatementBuilder CreateSelect(string tableName)
     {
         return new SQLiteSelectBuilder(connectText, tableName);
     }
@@ -41,24 +41,24 @@ internal sealed class SqliteDatabase : ICommandExecutor
         return new SQLiteInsertBuilder(connectText, tableName);
     }
 
-    public IClauseBuilder CreateInsertCommand(string dbConnectText, string tableName)
+    public IClauseBuilder CreateUpdate(string dbConnectText, string tableName)
     {
-        return new SQLiteInsertCommand(dbConnectText, tableName);
+        return new SQLiteUpdateBuilder(dbConnectText, tableName);
     }
 
-    public IClauseBuilder CreateInsertCommand(string tableName)
+    public IClauseBuilder CreateUpdate(string tableName)
     {
-        return new SQLiteInsertCommand(connectText, tableName);
+        return new SQLiteUpdateBuilder(connectText, tableName);
     }
 
-    public IQueryFormatter CreateUpdateCommand(string dbConnectText, string tableName)
+    public IQueryFormatter CreateDelete(string dbConnectText, string tableName)
     {
-        return new SQLiteUpdateCommand(dbConnectText, tableName);
+        return new SQLiteDeleteBuilder(dbConnectText, tableName);
     }
 
-    public IQueryFormatter CreateUpdateCommand(string tableName)
+    public IQueryFormatter CreateDelete(string tableName)
     {
-        return new SQLiteUpdateCommand(connectText, tableName);
+        return new SQLiteDeleteBuilder(connectText, tableName);
     }
     #endregion
 

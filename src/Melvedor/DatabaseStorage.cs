@@ -24,9 +24,9 @@ namespace Melvedor
             {
                 db.ExecuteCommand(CommandType.Text, sql);
             }
-            db.CreateUpdateCommand("DesignColumn").Count();
-            db.CreateUpdateCommand("DesignTable").Count();
-            db.CreateUpdateCommand("DesignDatabase").Count();
+            db.CreateDelete("DesignColumn").Count();
+            db.CreateDelete("DesignTable").Count();
+            db.CreateDelete("DesignDatabase").Count();
             db.Insert("DesignDatabase")
                 .Append("Id", database.Id, ParameterType.Varchar)
                 .Append("Name", database.Name, ParameterType.Varchar)

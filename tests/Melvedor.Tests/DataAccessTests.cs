@@ -28,12 +28,12 @@ namespace Melvedor.Tests
             Assert.Equal(1, db.Insert("people").Append("id", 1, ParameterType.Int).Append("name", "Ann", ParameterType.Varchar).Append("age", 30, ParameterType.Int).Count());
             AddPerson(db, 2, "Bob", 40);
 
-            DataTable all = ((SQLiteSelectBuilder)db.CreateCommand("people", "*")).DataTable();
+            DataTable all = ((SQLiteSelectBuilder)db.CreateSelect("people", "*")).DataTable();
             Assert.Equal(2, all.Rows.Count);
-            Assert.Equal("Bob", db.CreateCommand("people", "name").Add("id", 2, ParameterType.Int).ExecScalar());
+            Assert.Equal("Bob", db.CreateSelect("people", "name").Add("id", 2, ParameterType.Int).ExecScalar());
 
-            Assert.Equal(1, db.CreateInsertCommand("people").Append("age", 31, ParameterType.Int).Where("name", "Ann", ParameterType.Varchar).Count());
-            Assert.Equal(1, db.CreateUpdateCommand("people").Append("id", 2, ParameterType.Int).Count());
+            Assert.Equal(1, db.CreateUpdate("people").Append("age", 31, ParameterType.Int).Where("name", "Ann", ParameterType.Varchar).Count());
+            Assert.Equal(1, db.CreateDelete("people").Append("id", 2, ParameterType.Int).Count());
 
             Assert.Equal(1, db.ExecuteTable(CommandType.Text, "SELECT * FROM people").Rows.Count);
             Assert.Equal(31, db.GetScalar(CommandType.Text, "SELECT age FROM people"));
@@ -56,12 +56,12 @@ namespace Melvedor.Tests
             AddPerson(db, 3, "Ann", 40);
             AddPerson(db, 4, "Cid", 50);
 
-            Assert.Equal(3L, db.CreateCommand("people", "id").Add("name", "Ann", ParameterType.Varchar).Add("age", 40, ParameterType.Int).ExecScalar());
+            Assert.Equal(3L, db.CreateSelect("people", "id").Add("name", "Ann", ParameterType.Varchar).Add("age", 40, ParameterType.Int).ExecScalar());
 
-            IStatementBuilder ordered = db.CreateCommand("people", "id").Add("age", 30, ParameterType.Int).OrderBy("id DESC").Top(1);
+            IStatementBuilder ordered = db.CreateSelect("people", "id").Add("age", 30, ParameterType.Int).OrderBy("id DESC").Top(1);
             Assert.Equal(2L, ordered.ExecScalar());
 
-            DataTable page = ((SQLiteSelectBuilder)db.CreateCommand("id").From("people").OrderBy("id").Limit(1, 2)).DataTable();
+            DataTable page = ((SQLiteSelectBuilder)db.CreateSelect("id").From("people").OrderBy("id").Limit(1, 2)).DataTable();
             Assert.Equal(new object[] { 2L, 3L }, new object[] { page.Rows[0][0], page.Rows[1][0] });
         }
 
@@ -72,7 +72,7 @@ namespace Melvedor.Tests
             AddPerson(db, 1, "Ann", 30);
             AddPerson(db, 2, "Bob", 30);
 
-            Assert.Equal(1, db.CreateInsertCommand("people").Append("name", "Eve", ParameterType.Varchar).Where("name", "Ann", ParameterType.Varchar).Count());
+            Assert.Equal(1, db.CreateUpdate("people").Append("name", "Eve", ParameterType.Varchar).Where("name", "Ann", ParameterType.Varchar).Count());
 
             Assert.Equal("Eve", db.ExecuteScalar(CommandType.Text, "SELECT name FROM people WHERE id = 1"));
             Assert.Equal("Bob", db.ExecuteScalar(CommandType.Text, "SELECT name FROM people WHERE id = 2"));

@@ -1,19 +1,19 @@
 /*
- * The SQLite DELETE builder (SqliteDatabase.CreateUpdateCommand), as SqlDeleteBuilder is for SQL
+ * The SQLite DELETE builder (SqliteDatabase.CreateDelete), as SqlDeleteBuilder is for SQL
  * Server: each Append adds an equality condition, joined with AND, and its parameter. Count runs
  * "DELETE FROM table" with the conditions, logs a SQLiteException and then returns 0. Without any
  * Append every row goes.
  */
 using System.Data.SQLite;
 
-internal sealed class SQLiteUpdateCommand : IQueryFormatter
+internal sealed class SQLiteDeleteBuilder : IQueryFormatter
 {
     private string _connstring = string.Empty;
     private string _tableName = string.Empty;
     private string _whereval = string.Empty;
     private SQLiteCommand cmd = new SQLiteCommand();
 
-    public SQLiteUpdateCommand(string connstring, string tableName)
+    public SQLiteDeleteBuilder(string connstring, string tableName)
     {
         _connstring = connstring;
         _tableName = tableName;

@@ -1,12 +1,12 @@
 /*
- * The SQLite UPDATE builder (SqliteDatabase.CreateInsertCommand), as SqlUpdateBuilder is for SQL
+ * The SQLite UPDATE builder (SqliteDatabase.CreateUpdate), as SqlUpdateBuilder is for SQL
  * Server: Append adds "[column]=@column" to the SET list and Where adds equality conditions joined
  * with AND. A condition's parameter is named "@w_"+column, so one column can be both set and
  * tested. Count runs the statement, logs a SQLiteException and then returns 0.
  */
 using System.Data.SQLite;
 
-internal sealed class SQLiteInsertCommand : IClauseBuilder
+internal sealed class SQLiteUpdateBuilder : IClauseBuilder
 {
     private string _connstring = string.Empty;
     private string _tableName = string.Empty;
@@ -14,7 +14,7 @@ internal sealed class SQLiteInsertCommand : IClauseBuilder
     private string _cond = string.Empty;
     private SQLiteCommand cmd = new SQLiteCommand();
 
-    public SQLiteInsertCommand(string connstring, string tableName)
+    public SQLiteUpdateBuilder(string connstring, string tableName)
     {
         _connstring = connstring;
         _tableName = tableName;
