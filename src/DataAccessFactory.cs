@@ -21,7 +21,7 @@ internal static class DataAccessFactory
             case DatabaseKind.SqlServer:
                 return new SqlDatabaseAccess();
             case DatabaseKind.Oracle:
-                return new OracleFatsDBImpl();
+                return new OracleDatabaseAccess();
             default:
                 return new SqliteDatabase();
         }

@@ -1,9 +1,9 @@
 /*
- * Builds and runs one parameterised Oracle INSERT (OracleFatsDBImpl.Insert), in the manner of
- * OracleDBUpdateImpl: each Append adds a column, its ":"+column placeholder and an OracleParameter
+ * Builds and runs one parameterised Oracle INSERT (OracleDatabaseAccess.Insert), in the manner of
+ * OracleUpdateBuilder: each Append adds a column, its ":"+column placeholder and an OracleParameter
  * typed through OracleTypeMapper. Count logs an OracleException and returns 0; ExecSql lets it
  * reach the caller. Both release the command and connection. Run is shared with
- * OracleWhereBuilder.
+ * OracleDeleteBuilder.
  */
 using System.Data;
 using System.Data.OracleClient;

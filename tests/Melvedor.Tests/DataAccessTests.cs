@@ -104,7 +104,7 @@ namespace Melvedor.Tests
         {
             Assert.IsType<SqlDatabaseAccess>(DataAccessFactory.CreateProvider(DatabaseKind.SqlServer));
             Assert.False(new SqlDatabaseAccess().TestConnection("Server=localhost,1;Database=x;User Id=x;Password=x;Connect Timeout=2"));
-            Assert.False(((OracleFatsDBImpl)DataAccessFactory.CreateProvider(DatabaseKind.Oracle)).TestConnection("Data Source=localhost:1/x;User Id=x;Password=x"));
+            Assert.False(((OracleDatabaseAccess)DataAccessFactory.CreateProvider(DatabaseKind.Oracle)).TestConnection("Data Source=localhost:1/x;User Id=x;Password=x"));
         }
 
         internal static object Execute(string sql)

@@ -3,14 +3,14 @@
  * and Where adds one to the condition text in m_WhereColumn. Both add an OracleParameter to the
  * same objDBCommand, so the parameters sit in the command in overall call order. Count fills a
  * template with the table, the column text and the condition text, executes it and returns the
- * affected row count. Count leaves the connection open, so callers close it with DisToConnection.
+ * affected row count. Count leaves the connection open, so callers close it with Release.
  */
 using System;
 using System.Text;
 using System.Data.OracleClient;
 using System.Data;
 
-internal sealed class OracleDBUpdateImpl : IClauseBuilder
+internal sealed class OracleUpdateBuilder : IClauseBuilder
 {
     #region 成员变量
     private string ConnectionStr = String.Empty;
@@ -21,14 +21,14 @@ internal sealed class OracleDBUpdateImpl : IClauseBuilder
     /// </summary>
     private string m_ColumnName = String.Empty;
     /// <summary>
-    /// Condition text, built with the same two templates that OracleAccessImpl.Add uses.
+    /// Condition text, built with the same two templates that OracleQueryBuilder.Add uses.
     /// </summary>
     private string m_WhereColumn = String.Empty;
     private OracleCommand objDBCommand = new OracleCommand();
     private OracleConnection conn = new OracleConnection();
     #endregion
 
-    public OracleDBUpdateImpl(string connectionstr, string table)
+    public OracleUpdateBuilder(string connectionstr, string table)
     {
         this.ConnectionStr = connectionstr;
         this.m_TableName = table;
@@ -149,7 +149,7 @@ internal sealed class OracleDBUpdateImpl : IClauseBuilder
     {
         try
         {
-            // This method never closes the connection it opens, on either path, so DisToConnection
+            // This method never closes the connection it opens, on either path, so Release
             // must follow every call.
             conn.ConnectionString = ConnectionResolver.GetConnectionString(ConnectionStr);
             conn.Open();
@@ -172,7 +172,7 @@ internal sealed class OracleDBUpdateImpl : IClauseBuilder
     /// <summary>
     /// 断开链接
     /// </summary>
-    public void DisToConnection()
+    public void Release()
     {
         // Releases the command and closes the connection that Count opened; call it once after
         // Count, whether Count succeeded or failed.

@@ -1,18 +1,18 @@
 /*
- * The Oracle DELETE builder (OracleFatsDBImpl.Filter), in the manner of OracleDBUpdateImpl: each
- * Append adds a "column=:column" condition, joined with AND, and its OracleParameter. Count runs
+ * The Oracle DELETE builder (OracleDatabaseAccess.CreateDelete), in the manner of OracleUpdateBuilder:
+ * each Append adds a "column=:column" condition, joined with AND, and its OracleParameter. Count runs
  * "DELETE FROM table" with the conditions, logs an OracleException and then returns 0.
  */
 using System.Data.OracleClient;
 
-internal sealed class OracleWhereBuilder : IQueryFormatter
+internal sealed class OracleDeleteBuilder : IQueryFormatter
 {
     private string ConnectionStr = string.Empty;
     private string m_TableName = string.Empty;
     private string m_WhereColumn = string.Empty;
     private OracleCommand objDBCommand = new OracleCommand();
 
-    public OracleWhereBuilder(string connectionstr, string table)
+    public OracleDeleteBuilder(string connectionstr, string table)
     {
         this.ConnectionStr = connectionstr;
         this.m_TableName = table;

@@ -1,6 +1,6 @@
 /*
- * Factory and helper for Oracle access. Execute, Insert, Update and Filter each return a new
- * builder per call, using either a connection string passed in or the one stored at construction.
+ * Factory and helper for Oracle access. Execute, Insert, CreateUpdate and CreateDelete each return a
+ * new builder per call, using either a connection string passed in or the one stored at construction.
  * The overloads without a connection string forward to the ones that take one. TestConnection
  * opens and closes a connection to report whether it works, and EncryptDecryptString performs a
  * plain text substitution.
@@ -14,48 +14,48 @@ using System.Data.OracleClient;
 /// Helper class, it will encapsulate common database functions
 /// like, Query, QueryReader, QueryDataTable
 /// </summary>
-internal sealed class OracleFatsDBImpl : ICommandExecutor
+internal sealed class OracleDatabaseAccess : ICommandExecutor
 {
     #region 成员变量
     /// <summary>
     /// Null when the parameterless constructor is used; every overload without a connection-string
     /// argument then passes null along.
     /// </summary>
-    private string cconStr;
+    private string ConnectionStr;
     #endregion
 
     #region 构造方法
-    public OracleFatsDBImpl()
+    public OracleDatabaseAccess()
     {
     }
 
     /// <summary>
     /// Initialize a new instance with the given connection string
     /// </summary>
-    public OracleFatsDBImpl(string ConnectionStr)
+    public OracleDatabaseAccess(string ConnectionStr)
     {
-        this.cconStr = ConnectionStr;
+        this.ConnectionStr = ConnectionStr;
     }
     #endregion
 
     #region 公共方法
     public IStatementBuilder Execute(string connectionStr, string tableName, string fieldName)
     {
-        // The argument order matches the three-argument OracleAccessImpl constructor: table name
+        // The argument order matches the three-argument OracleQueryBuilder constructor: table name
         // first, then the column list.
-        return new OracleAccessImpl(connectionStr, tableName, fieldName);
+        return new OracleQueryBuilder(connectionStr, tableName, fieldName);
     }
 
     public IStatementBuilder Execute(string tableName, string fieldName)
     {
-        return new OracleAccessImpl(cconStr, tableName, fieldName);
+        return new OracleQueryBuilder(ConnectionStr, tableName, fieldName);
     }
 
     public IStatementBuilder Execute(string fieldName)
     {
         // The builder gets no table name here, so From must be called before executing, or
         // TableQuery throws.
-        return new OracleAccessImpl(cconStr, fieldName);
+        return new OracleQueryBuilder(ConnectionStr, fieldName);
     }
 
     public IQueryWriter Insert(string connectionStr, string tableName)
@@ -65,52 +65,52 @@ internal sealed class OracleFatsDBImpl : ICommandExecutor
 
     public IQueryWriter Insert(string tableName)
     {
-        return new OracleInsertBuilder(cconStr, tableName);
+        return new OracleInsertBuilder(ConnectionStr, tableName);
     }
 
-    public IClauseBuilder Update(string connectionStr, string tableName)
+    public IClauseBuilder CreateUpdate(string connectionStr, string tableName)
     {
-        return new OracleDBUpdateImpl(connectionStr, tableName);
+        return new OracleUpdateBuilder(connectionStr, tableName);
     }
 
-    public IClauseBuilder Update(string tableName)
+    public IClauseBuilder CreateUpdate(string tableName)
     {
-        return new OracleDBUpdateImpl(cconStr, tableName);
+        return new OracleUpdateBuilder(ConnectionStr, tableName);
     }
 
-    public IQueryFormatter Filter(string connectionStr, string tableName)
+    public IQueryFormatter CreateDelete(string connectionStr, string tableName)
     {
-        return new OracleWhereBuilder(connectionStr, tableName);
+        return new OracleDeleteBuilder(connectionStr, tableName);
     }
 
-    public IQueryFormatter Filter(string tableName)
+    public IQueryFormatter CreateDelete(string tableName)
     {
-        return new OracleWhereBuilder(cconStr, tableName);
+        return new OracleDeleteBuilder(ConnectionStr, tableName);
     }
 
     public IDataReader ExecuteReader(CommandType commandType, string commandText)
     {
-        return ExecuteReader(cconStr, commandType, commandText);
+        return ExecuteReader(ConnectionStr, commandType, commandText);
     }
 
     public DataTable ExecuteTable(CommandType commandType, string commandText)
     {
-        return ExecuteTable(cconStr, commandType, commandText);
+        return ExecuteTable(ConnectionStr, commandType, commandText);
     }
 
     public object ExecuteScalar(CommandType commandType, string commandText)
     {
-        return ExecuteScalar(cconStr, commandType, commandText);
+        return ExecuteScalar(ConnectionStr, commandType, commandText);
     }
 
     public int ExecuteCommand(CommandType commandType, string commandText)
     {
-        return ExecuteCommand(cconStr, commandType, commandText);
+        return ExecuteCommand(ConnectionStr, commandType, commandText);
     }
 
     public int ExecuteCount(CommandType commandType, string commandText)
     {
-        return ExecuteCount(cconStr, commandType, commandText);
+        return ExecuteCount(ConnectionStr, commandType, commandText);
     }
 
     public int ExecuteCount(string connectionStr, CommandType commandType, string commandText)

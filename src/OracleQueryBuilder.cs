@@ -5,7 +5,7 @@
  * the table query, the condition text and the limit text to sql, in that order, before running the
  * command. QueryArray and QueryCount wrap QueryReader and ExecScalar. An OracleException is logged
  * through ErrorLogger together with the SQL text and turned into a null result, and
- * DisToConnection releases the command and connection.
+ * Release releases the command and connection.
  */
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Text;
 
-internal sealed class OracleAccessImpl : IStatementBuilder
+internal sealed class OracleQueryBuilder : IStatementBuilder
 {
     // This class represents a connection to a Oracle database.
 
@@ -51,13 +51,13 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     #endregion
 
     #region 构造方法
-    public OracleAccessImpl(string ConnStr, string type)
+    public OracleQueryBuilder(string ConnStr, string type)
     {
         this.ConnectionStr = ConnStr;
         this.strCommandType = type;
     }
 
-    public OracleAccessImpl(string ConnStr, string Table, string type)
+    public OracleQueryBuilder(string ConnStr, string Table, string type)
     {
         this.ConnectionStr = ConnStr;
         this.strCommandType = type;
@@ -233,7 +233,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
         catch (OracleException ex)
         {
             // Logs the exception together with the SQL assembled so far and returns null; the
-            // finally block then calls DisToConnection because dr is still null.
+            // finally block then calls Release because dr is still null.
             conn.Close();
             ErrorLogger.LogError(ResourceStrings2.GetString(-1056036398), ex + ResourceStrings2.GetString(-1056036361) + sql.ToString());
             return null;
@@ -244,7 +244,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
             // including non-Oracle exceptions, dr is null and the command and connection are
             // released.
             if (dr == null)
-                DisToConnection();
+                Release();
         }
     }
 
@@ -279,7 +279,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
         }
         finally
         {
-            DisToConnection();
+            Release();
         }
     }
     public string[] QueryArray()
@@ -330,7 +330,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
         }
         finally
         {
-            DisToConnection();
+            Release();
         }
     }
 
@@ -353,7 +353,7 @@ internal sealed class OracleAccessImpl : IStatementBuilder
     /// Called from the finally blocks of the execution methods; callers of QueryReader release the
     /// connection through the reader instead.
     /// </summary>
-    public void DisToConnection()
+    public void Release()
     {
         objDBCommand.Dispose();
         conn.Close();
