@@ -10,7 +10,7 @@ using System.Data;
 using System.Text;
 using MySql.Data.MySqlClient;
 
-    internal sealed class MySqlInsertBuilder : IQueryWriter {
+    internal sealed class MySqlInsertBuilder : IInsertBuilder {
         private string _connstring = string.Empty;
         /// <summary>
         /// _key holds the table name written after "INSERT INTO"; only the two-argument constructor
@@ -38,7 +38,7 @@ using MySql.Data.MySqlClient;
             this._connstring = connstring;
         }
 
-        public IQueryWriter Append(string Colm, object val, ParameterType type) {
+        public IInsertBuilder Append(string Colm, object val, ParameterType type) {
             // A null value is skipped entirely, with no parameter, no column and no placeholder,
             // so the insert simply omits that column.
             if(val == null) {
@@ -68,7 +68,7 @@ using MySql.Data.MySqlClient;
             return this;
         }
 
-        public IQueryWriter Append(string Colm, object val, ParameterType type, int size) {
+        public IInsertBuilder Append(string Colm, object val, ParameterType type, int size) {
             if(val == null) {
                 return this;
             }

@@ -1,9 +1,9 @@
 /*
- * Factory and helper for Oracle access. Execute, Insert, CreateUpdate and CreateDelete each return a
- * new builder per call, using either a connection string passed in or the one stored at construction.
- * The overloads without a connection string forward to the ones that take one. TestConnection
- * opens and closes a connection to report whether it works, and EncryptDecryptString performs a
- * plain text substitution.
+ * Factory and helper for Oracle access. CreateSelect, Insert, CreateUpdate and CreateDelete each
+ * return a new builder per call, using either a connection string passed in or the one stored at
+ * construction. The overloads without a connection string forward to the ones that take one.
+ * TestConnection opens and closes a connection to report whether it works, and
+ * EncryptDecryptString performs a plain text substitution.
  */
 using System;
 using System.Text;
@@ -39,51 +39,51 @@ internal sealed class OracleDatabaseAccess : ICommandExecutor
     #endregion
 
     #region 公共方法
-    public IStatementBuilder Execute(string connectionStr, string tableName, string fieldName)
+    public IStatementBuilder CreateSelect(string connectionStr, string tableName, string fieldName)
     {
         // The argument order matches the three-argument OracleQueryBuilder constructor: table name
         // first, then the column list.
         return new OracleQueryBuilder(connectionStr, tableName, fieldName);
     }
 
-    public IStatementBuilder Execute(string tableName, string fieldName)
+    public IStatementBuilder CreateSelect(string tableName, string fieldName)
     {
         return new OracleQueryBuilder(ConnectionStr, tableName, fieldName);
     }
 
-    public IStatementBuilder Execute(string fieldName)
+    public IStatementBuilder CreateSelect(string fieldName)
     {
         // The builder gets no table name here, so From must be called before executing, or
         // TableQuery throws.
         return new OracleQueryBuilder(ConnectionStr, fieldName);
     }
 
-    public IQueryWriter Insert(string connectionStr, string tableName)
+    public IInsertBuilder Insert(string connectionStr, string tableName)
     {
         return new OracleInsertBuilder(connectionStr, tableName);
     }
 
-    public IQueryWriter Insert(string tableName)
+    public IInsertBuilder Insert(string tableName)
     {
         return new OracleInsertBuilder(ConnectionStr, tableName);
     }
 
-    public IClauseBuilder CreateUpdate(string connectionStr, string tableName)
+    public IUpdateBuilder CreateUpdate(string connectionStr, string tableName)
     {
         return new OracleUpdateBuilder(connectionStr, tableName);
     }
 
-    public IClauseBuilder CreateUpdate(string tableName)
+    public IUpdateBuilder CreateUpdate(string tableName)
     {
         return new OracleUpdateBuilder(ConnectionStr, tableName);
     }
 
-    public IQueryFormatter CreateDelete(string connectionStr, string tableName)
+    public IDeleteBuilder CreateDelete(string connectionStr, string tableName)
     {
         return new OracleDeleteBuilder(connectionStr, tableName);
     }
 
-    public IQueryFormatter CreateDelete(string tableName)
+    public IDeleteBuilder CreateDelete(string tableName)
     {
         return new OracleDeleteBuilder(ConnectionStr, tableName);
     }

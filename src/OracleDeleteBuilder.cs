@@ -5,7 +5,7 @@
  */
 using System.Data.OracleClient;
 
-internal sealed class OracleDeleteBuilder : IQueryFormatter
+internal sealed class OracleDeleteBuilder : IDeleteBuilder
 {
     private string ConnectionStr = string.Empty;
     private string m_TableName = string.Empty;
@@ -18,14 +18,14 @@ internal sealed class OracleDeleteBuilder : IQueryFormatter
         this.m_TableName = table;
     }
 
-    public IQueryFormatter Append(string column, object value, ParameterType DataType)
+    public IDeleteBuilder Append(string column, object value, ParameterType DataType)
     {
         objDBCommand.Parameters.Add(OracleInsertBuilder.CreateParameter(column, value, DataType));
         m_WhereColumn += string.Format(m_WhereColumn == string.Empty ? " WHERE {0}=:{0}" : " AND {0}=:{0}", column);
         return this;
     }
 
-    public IQueryFormatter Append(string column, object value, ParameterType DataType, int size)
+    public IDeleteBuilder Append(string column, object value, ParameterType DataType, int size)
     {
         Append(column, value, DataType);
         objDBCommand.Parameters[objDBCommand.Parameters.Count - 1].Size = size;

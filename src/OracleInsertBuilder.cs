@@ -9,7 +9,7 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Text;
 
-internal sealed class OracleInsertBuilder : IQueryWriter
+internal sealed class OracleInsertBuilder : IInsertBuilder
 {
     private string ConnectionStr = string.Empty;
     private string m_TableName = string.Empty;
@@ -23,7 +23,7 @@ internal sealed class OracleInsertBuilder : IQueryWriter
         this.m_TableName = table;
     }
 
-    public IQueryWriter Append(string column, object value, ParameterType DataType)
+    public IInsertBuilder Append(string column, object value, ParameterType DataType)
     {
         objDBCommand.Parameters.Add(CreateParameter(column, value, DataType));
         if (m_Columns.Length > 0)
@@ -36,7 +36,7 @@ internal sealed class OracleInsertBuilder : IQueryWriter
         return this;
     }
 
-    public IQueryWriter Append(string column, object value, ParameterType DataType, int size)
+    public IInsertBuilder Append(string column, object value, ParameterType DataType, int size)
     {
         Append(column, value, DataType);
         objDBCommand.Parameters[objDBCommand.Parameters.Count - 1].Size = size;

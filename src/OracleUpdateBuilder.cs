@@ -10,7 +10,7 @@ using System.Text;
 using System.Data.OracleClient;
 using System.Data;
 
-internal sealed class OracleUpdateBuilder : IClauseBuilder
+internal sealed class OracleUpdateBuilder : IUpdateBuilder
 {
     #region 成员变量
     private string ConnectionStr = String.Empty;
@@ -41,7 +41,7 @@ internal sealed class OracleUpdateBuilder : IClauseBuilder
     /// <param name="value"></param>
     /// <param name="DataType"></param>
     /// <returns></returns>
-    public IClauseBuilder Append(string column, object value, ParameterType DataType)
+    public IUpdateBuilder Append(string column, object value, ParameterType DataType)
     {
         OracleParameter para = new OracleParameter();
         // Named from the column with the same template as condition parameters, so a column that
@@ -69,7 +69,7 @@ internal sealed class OracleUpdateBuilder : IClauseBuilder
     /// <param name="DataType"></param>
     /// <param name="size"></param>
     /// <returns></returns>
-    public IClauseBuilder Append(string column, object value, ParameterType DataType, int size)
+    public IUpdateBuilder Append(string column, object value, ParameterType DataType, int size)
     {
         OracleParameter para = new OracleParameter();
         para.ParameterName = String.Format(ResourceStrings2.GetString(-1056036752), column);
@@ -96,7 +96,7 @@ internal sealed class OracleUpdateBuilder : IClauseBuilder
     /// <param name="value"></param>
     /// <param name="DataType"></param>
     /// <returns></returns>
-    public IClauseBuilder Where(string column, object value, ParameterType DataType)
+    public IUpdateBuilder Where(string column, object value, ParameterType DataType)
     {
         OracleParameter para = new OracleParameter();
         para.ParameterName = String.Format(ResourceStrings2.GetString(-1056036752), column);
@@ -122,7 +122,7 @@ internal sealed class OracleUpdateBuilder : IClauseBuilder
     /// <param name="DataType"></param>
     /// <param name="size"></param>
     /// <returns></returns>
-    public IClauseBuilder Where(string column, object value, ParameterType DataType, int size)
+    public IUpdateBuilder Where(string column, object value, ParameterType DataType, int size)
     {
         OracleParameter para = new OracleParameter();
         para.ParameterName = String.Format(ResourceStrings2.GetString(-1056036752), column);

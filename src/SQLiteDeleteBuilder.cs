@@ -6,7 +6,7 @@
  */
 using System.Data.SQLite;
 
-internal sealed class SQLiteDeleteBuilder : IQueryFormatter
+internal sealed class SQLiteDeleteBuilder : IDeleteBuilder
 {
     private string _connstring = string.Empty;
     private string _tableName = string.Empty;
@@ -19,12 +19,12 @@ internal sealed class SQLiteDeleteBuilder : IQueryFormatter
         _tableName = tableName;
     }
 
-    public IQueryFormatter Append(string Colm, object val, ParameterType type)
+    public IDeleteBuilder Append(string Colm, object val, ParameterType type)
     {
         return AddCondition(Colm, SqlParameterFactory.CreateParameter(Colm, type, val));
     }
 
-    public IQueryFormatter Append(string Colm, object val, ParameterType type, int size)
+    public IDeleteBuilder Append(string Colm, object val, ParameterType type, int size)
     {
         return AddCondition(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
     }
@@ -43,7 +43,7 @@ internal sealed class SQLiteDeleteBuilder : IQueryFormatter
         }
     }
 
-    private IQueryFormatter AddCondition(string Colm, SQLiteParameter param)
+    private IDeleteBuilder AddCondition(string Colm, SQLiteParameter param)
     {
         cmd.Parameters.Add(param);
         _whereval += string.Format(_whereval == string.Empty ? " WHERE [{0}]=@{0}" : " AND [{0}]=@{0}", Colm);

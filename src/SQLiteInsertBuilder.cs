@@ -8,7 +8,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Text;
 
-internal sealed class SQLiteInsertBuilder : IQueryWriter
+internal sealed class SQLiteInsertBuilder : IInsertBuilder
 {
     private string _connstring = string.Empty;
     private string _tableName = string.Empty;
@@ -22,12 +22,12 @@ internal sealed class SQLiteInsertBuilder : IQueryWriter
         _tableName = tableName;
     }
 
-    public IQueryWriter Append(string Colm, object val, ParameterType type)
+    public IInsertBuilder Append(string Colm, object val, ParameterType type)
     {
         return AddColumn(Colm, SqlParameterFactory.CreateParameter(Colm, type, val));
     }
 
-    public IQueryWriter Append(string Colm, object val, ParameterType type, int size)
+    public IInsertBuilder Append(string Colm, object val, ParameterType type, int size)
     {
         return AddColumn(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
     }
@@ -55,7 +55,7 @@ internal sealed class SQLiteInsertBuilder : IQueryWriter
         return string.Format("INSERT INTO {0}({1}) VALUES({2})", _tableName, columns, values);
     }
 
-    private IQueryWriter AddColumn(string Colm, SQLiteParameter param)
+    private IInsertBuilder AddColumn(string Colm, SQLiteParameter param)
     {
         cmd.Parameters.Add(param);
         if (columns.Length > 0)

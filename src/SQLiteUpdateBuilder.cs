@@ -6,7 +6,7 @@
  */
 using System.Data.SQLite;
 
-internal sealed class SQLiteUpdateBuilder : IClauseBuilder
+internal sealed class SQLiteUpdateBuilder : IUpdateBuilder
 {
     private string _connstring = string.Empty;
     private string _tableName = string.Empty;
@@ -20,22 +20,22 @@ internal sealed class SQLiteUpdateBuilder : IClauseBuilder
         _tableName = tableName;
     }
 
-    public IClauseBuilder Append(string Colm, object value, ParameterType type)
+    public IUpdateBuilder Append(string Colm, object value, ParameterType type)
     {
         return AddColumn(Colm, SqlParameterFactory.CreateParameter(Colm, type, value));
     }
 
-    public IClauseBuilder Append(string Colm, object value, ParameterType type, int size)
+    public IUpdateBuilder Append(string Colm, object value, ParameterType type, int size)
     {
         return AddColumn(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, value, size));
     }
 
-    public IClauseBuilder Where(string key, object value, ParameterType type)
+    public IUpdateBuilder Where(string key, object value, ParameterType type)
     {
         return AddCondition(key, SqlParameterFactory.CreateParameter("w_" + key, type, value));
     }
 
-    public IClauseBuilder Where(string key, object value, ParameterType type, int size)
+    public IUpdateBuilder Where(string key, object value, ParameterType type, int size)
     {
         return AddCondition(key, SqlParameterFactory.CreateSizedParameter("w_" + key, type, value, size));
     }
@@ -54,14 +54,14 @@ internal sealed class SQLiteUpdateBuilder : IClauseBuilder
         }
     }
 
-    private IClauseBuilder AddColumn(string Colm, SQLiteParameter param)
+    private IUpdateBuilder AddColumn(string Colm, SQLiteParameter param)
     {
         cmd.Parameters.Add(param);
         _colm += string.Format(_colm == string.Empty ? "[{0}]=@{0}" : ",[{0}]=@{0}", Colm);
         return this;
     }
 
-    private IClauseBuilder AddCondition(string key, SQLiteParameter param)
+    private IUpdateBuilder AddCondition(string key, SQLiteParameter param)
     {
         cmd.Parameters.Add(param);
         _cond += string.Format(_cond == string.Empty ? " WHERE [{0}]=@w_{0}" : " AND [{0}]=@w_{0}", key);

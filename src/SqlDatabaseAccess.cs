@@ -22,7 +22,7 @@ using System.Data.SqlClient;
         /// <summary>
         /// Creates a select builder with the table and the select list; nothing is executed here.
         /// </summary>
-        public IStatementBuilder Execute(string connstring, string tableName, string keyName) {
+        public IStatementBuilder CreateSelect(string connstring, string tableName, string keyName) {
             return new SqlQueryBuilder(connstring, tableName, keyName);
         }
 
@@ -38,27 +38,27 @@ using System.Data.SqlClient;
             return new SqlQueryBuilder(_connstring, keyName);
         }
 
-        public IQueryWriter Insert(string connstring, string tableName) {
+        public IInsertBuilder Insert(string connstring, string tableName) {
             return new SqlInsertBuilder(connstring, tableName);
         }
 
-        public IQueryWriter Insert(string tableName) {
+        public IInsertBuilder Insert(string tableName) {
             return new SqlInsertBuilder(_connstring, tableName);
         }
 
-        public IClauseBuilder CreateUpdate(string connstring, string tableName) {
+        public IUpdateBuilder CreateUpdate(string connstring, string tableName) {
             return new SqlUpdateBuilder(connstring, tableName);
         }
 
-        public IClauseBuilder CreateUpdate(string tableName) {
+        public IUpdateBuilder CreateUpdate(string tableName) {
             return new SqlUpdateBuilder(_connstring, tableName);
         }
 
-        public IQueryFormatter CreateDelete(string connstring, string tableName) {
+        public IDeleteBuilder CreateDelete(string connstring, string tableName) {
             return new SqlDeleteBuilder(connstring, tableName);
         }
 
-        public IQueryFormatter CreateDelete(string tableName) {
+        public IDeleteBuilder CreateDelete(string tableName) {
             return new SqlDeleteBuilder(_connstring, tableName);
         }
 

@@ -8,7 +8,7 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Data;
 
-    internal sealed class SqlDeleteBuilder : IQueryFormatter {
+    internal sealed class SqlDeleteBuilder : IDeleteBuilder {
         string connectString = string.Empty;
         string _procedureName = string.Empty;
         string _whereval = string.Empty;
@@ -24,7 +24,7 @@ using System.Data;
             _procedureName = procedureName;
         }
 
-        public IQueryFormatter Append(string Colm, object val, ParameterType type) {
+        public IDeleteBuilder Append(string Colm, object val, ParameterType type) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;
@@ -42,7 +42,7 @@ using System.Data;
             return this;
         }
 
-        public IQueryFormatter Append(string Colm, object val, ParameterType type, int size) {
+        public IDeleteBuilder Append(string Colm, object val, ParameterType type, int size) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;

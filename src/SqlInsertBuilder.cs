@@ -10,7 +10,7 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Data;
 
-    internal sealed class SqlInsertBuilder : IQueryWriter {
+    internal sealed class SqlInsertBuilder : IInsertBuilder {
         private string _connstring = string.Empty;
         private string _tableName = string.Empty;
         /// <summary>
@@ -34,7 +34,7 @@ using System.Data;
             this._connstring = connstring;
         }
 
-        public IQueryWriter Append(string Colm, object val, ParameterType type) {
+        public IInsertBuilder Append(string Colm, object val, ParameterType type) {
             // Unlike the MySQL builder, there is no null check, so the column and its parameter
             // are added whatever val holds.
             SqlParameter param = new SqlParameter();
@@ -63,7 +63,7 @@ using System.Data;
             return this;
         }
 
-        public IQueryWriter Append(string Colm, object val, ParameterType type, int size) {
+        public IInsertBuilder Append(string Colm, object val, ParameterType type, int size) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = val;

@@ -9,7 +9,7 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Data;
 
-    internal sealed class SqlUpdateBuilder : IClauseBuilder {
+    internal sealed class SqlUpdateBuilder : IUpdateBuilder {
         string _connectstring = string.Empty;
         string _table = string.Empty;
         /// <summary>
@@ -27,7 +27,7 @@ using System.Data;
             _table = table;
         }
 
-        public IClauseBuilder Append(string Colm, object value, ParameterType type) {
+        public IUpdateBuilder Append(string Colm, object value, ParameterType type) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = value;
@@ -45,7 +45,7 @@ using System.Data;
             return this;
         }
 
-        public IClauseBuilder Append(string Colm, object value, ParameterType type, int size) {
+        public IUpdateBuilder Append(string Colm, object value, ParameterType type, int size) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@{0}", Colm);
             param.Value = value;
@@ -64,7 +64,7 @@ using System.Data;
             return this;
         }
 
-        public IClauseBuilder Where(string key, object value, ParameterType type) {
+        public IUpdateBuilder Where(string key, object value, ParameterType type) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@w_{0}", key);
             param.Value = value;
@@ -84,7 +84,7 @@ using System.Data;
 
         }
 
-        public IClauseBuilder Where(string key, object value, ParameterType type, int size) {
+        public IUpdateBuilder Where(string key, object value, ParameterType type, int size) {
             SqlParameter param = new SqlParameter();
             param.ParameterName = string.Format("@w_{0}", key);
             param.Value = value;

@@ -16,7 +16,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
     }
 
     #region 创建语句对象
-    public IStatementBuilder Execute(string dbConnectText, string tableName, string fields)
+    public IStatementBuilder CreateSelect(string dbConnectText, string tableName, string fields)
     {
         return new SQLiteSelectBuilder(dbConnectText, tableName, fields);
     }
@@ -31,32 +31,32 @@ internal sealed class SqliteDatabase : ICommandExecutor
         return new SQLiteSelectBuilder(connectText, tableName);
     }
 
-    public IQueryWriter Insert(string dbConnectText, string tableName)
+    public IInsertBuilder Insert(string dbConnectText, string tableName)
     {
         return new SQLiteInsertBuilder(dbConnectText, tableName);
     }
 
-    public IQueryWriter Insert(string tableName)
+    public IInsertBuilder Insert(string tableName)
     {
         return new SQLiteInsertBuilder(connectText, tableName);
     }
 
-    public IClauseBuilder CreateUpdate(string dbConnectText, string tableName)
+    public IUpdateBuilder CreateUpdate(string dbConnectText, string tableName)
     {
         return new SQLiteUpdateBuilder(dbConnectText, tableName);
     }
 
-    public IClauseBuilder CreateUpdate(string tableName)
+    public IUpdateBuilder CreateUpdate(string tableName)
     {
         return new SQLiteUpdateBuilder(connectText, tableName);
     }
 
-    public IQueryFormatter CreateDelete(string dbConnectText, string tableName)
+    public IDeleteBuilder CreateDelete(string dbConnectText, string tableName)
     {
         return new SQLiteDeleteBuilder(dbConnectText, tableName);
     }
 
-    public IQueryFormatter CreateDelete(string tableName)
+    public IDeleteBuilder CreateDelete(string tableName)
     {
         return new SQLiteDeleteBuilder(connectText, tableName);
     }

@@ -262,7 +262,7 @@ internal static class StringUtils
     public static bool SendVerificationMail(string subject, string body, string from, string to)
     {
         bool result = true;
-        object mailConfig = DataAccessFactory.GetProvider().Execute(ResourceStrings2.GetString(-1056032787), ResourceStrings2.GetString(-1056042050), ResourceStrings2.GetString(-1056042035)).OrderBy(ResourceStrings2.GetString(-1056042022)).ExecScalar();
+        object mailConfig = DataAccessFactory.GetProvider().CreateSelect(ResourceStrings2.GetString(-1056032787), ResourceStrings2.GetString(-1056042050), ResourceStrings2.GetString(-1056042035)).OrderBy(ResourceStrings2.GetString(-1056042022)).ExecScalar();
         if (mailConfig == null)
         {
             return false;

@@ -80,7 +80,7 @@ namespace Melvedor
             {
                 while (reader.Read())
                 {
-                    IQueryWriter insert = new MySqlInsertBuilder(mysql, table);
+                    IInsertBuilder insert = new MySqlInsertBuilder(mysql, table);
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
                         insert.Append(reader.GetName(i), reader.IsDBNull(i) ? null : reader.GetValue(i), ParameterTypeOf(reader.GetFieldType(i)));

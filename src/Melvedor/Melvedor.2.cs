@@ -976,18 +976,18 @@ namespace UML
 	}
 }
 
-internal interface IQueryWriter
+internal interface IInsertBuilder
 {
-	IQueryWriter Append(string name, object value, ParameterType type);
-	IQueryWriter Append(string name, object value, ParameterType type, int size);
+	IInsertBuilder Append(string name, object value, ParameterType type);
+	IInsertBuilder Append(string name, object value, ParameterType type, int size);
 	int Count();
 	int ExecSql();
 }
 
-internal interface IQueryFormatter
+internal interface IDeleteBuilder
 {
-	IQueryFormatter Append(string name, object value, ParameterType type);
-	IQueryFormatter Append(string name, object value, ParameterType type, int size);
+	IDeleteBuilder Append(string name, object value, ParameterType type);
+	IDeleteBuilder Append(string name, object value, ParameterType type, int size);
 	int Count();
 }
 
@@ -1004,21 +1004,21 @@ internal interface IStatementBuilder
 	object ExecScalar();
 }
 
-internal interface IClauseBuilder
+internal interface IUpdateBuilder
 {
-	IClauseBuilder Append(string name, object value, ParameterType type);
-	IClauseBuilder Append(string name, object value, ParameterType type, int size);
-	IClauseBuilder Where(string name, object value, ParameterType type);
-	IClauseBuilder Where(string name, object value, ParameterType type, int size);
+	IUpdateBuilder Append(string name, object value, ParameterType type);
+	IUpdateBuilder Append(string name, object value, ParameterType type, int size);
+	IUpdateBuilder Where(string name, object value, ParameterType type);
+	IUpdateBuilder Where(string name, object value, ParameterType type, int size);
 	int Count();
 }
 
 internal interface ICommandExecutor
 {
-	IStatementBuilder Execute(string first, string second, string third);
+	IStatementBuilder CreateSelect(string connection, string table, string fields);
 	int ExecuteCommand(string connection, CommandType commandType, string commandText);
 	int ExecuteCommand(CommandType commandType, string commandText);
-	IQueryWriter Insert(string connection, string table);
+	IInsertBuilder Insert(string connection, string table);
 	object ExecuteScalar(string connection, CommandType commandType, string commandText);
 	IDataReader ExecuteReader(string connection, CommandType commandType, string commandText);
 }
