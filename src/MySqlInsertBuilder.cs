@@ -45,10 +45,10 @@ using MySql.Data.MySqlClient;
                 return this;
             }
 
-            cmd.Parameters.Add(ParameterFactory.CreateParameter(Colm, type, val));
+            cmd.Parameters.Add(MySqlParameterFactory.CreateParameter(Colm, type, val));
             // Example: Append("name",…) then Append("age",…) on table t leave sql as "INSERT INTO
             // t(name,age" and values as ") VALUES(?name,?age". Each placeholder is ? followed by
-            // the column name, which the parameter made by ParameterFactory has to match for
+            // the column name, which the parameter made by MySqlParameterFactory has to match for
             // MySql.Data to bind it.
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
@@ -74,8 +74,8 @@ using MySql.Data.MySqlClient;
             }
 
             // Same path as the three-argument Append, except the parameter is built with an
-            // explicit size through ParameterFactory.CreateSizedParameter.
-            cmd.Parameters.Add(ParameterFactory.CreateSizedParameter(Colm, type, val, size));
+            // explicit size through MySqlParameterFactory.CreateSizedParameter.
+            cmd.Parameters.Add(MySqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
                 sql.Append(_key);

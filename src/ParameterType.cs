@@ -1,7 +1,7 @@
 /*
  * The value types that callers give with each parameter of a statement builder. Each builder maps
- * them to its provider's own types (SqlDbTypeMapper, OracleTypeMapper, SqlParameterFactory,
- * ParameterFactory); several names mean the same thing to one provider and differ for another.
+ * them to its provider's own types (SqlDbTypeMapper, OracleTypeMapper, SQLiteParameterFactory,
+ * MySqlParameterFactory); several names mean the same thing to one provider and differ for another.
  */
 internal enum ParameterType
 {

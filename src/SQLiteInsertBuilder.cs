@@ -1,6 +1,6 @@
 /*
  * Builds and runs one parameterised SQLite INSERT, as SqlInsertBuilder does for SQL Server: each
- * Append adds a column, its "@"+column placeholder and its parameter from SqlParameterFactory.
+ * Append adds a column, its "@"+column placeholder and its parameter from SQLiteParameterFactory.
  * Count logs a SQLiteException and returns 0; ExecSql lets it reach the caller. Both release the
  * command and connection. Run is shared with the SQLite UPDATE and DELETE builders.
  */
@@ -24,12 +24,12 @@ internal sealed class SQLiteInsertBuilder : IInsertBuilder
 
     public IInsertBuilder Append(string Colm, object val, ParameterType type)
     {
-        return AddColumn(Colm, SqlParameterFactory.CreateParameter(Colm, type, val));
+        return AddColumn(Colm, SQLiteParameterFactory.CreateParameter(Colm, type, val));
     }
 
     public IInsertBuilder Append(string Colm, object val, ParameterType type, int size)
     {
-        return AddColumn(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
+        return AddColumn(Colm, SQLiteParameterFactory.CreateSizedParameter(Colm, type, val, size));
     }
 
     public int Count()

@@ -66,12 +66,12 @@ internal sealed class SQLiteSelectBuilder : IStatementBuilder
 
     public IStatementBuilder Add(string Colm, object val, ParameterType type)
     {
-        return AddCondition(Colm, SqlParameterFactory.CreateParameter(Colm, type, val));
+        return AddCondition(Colm, SQLiteParameterFactory.CreateParameter(Colm, type, val));
     }
 
     public IStatementBuilder Add(string Colm, object val, ParameterType type, int size)
     {
-        return AddCondition(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
+        return AddCondition(Colm, SQLiteParameterFactory.CreateSizedParameter(Colm, type, val, size));
     }
 
     public IStatementBuilder OrderBy(string colm)

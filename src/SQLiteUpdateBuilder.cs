@@ -22,22 +22,22 @@ internal sealed class SQLiteUpdateBuilder : IUpdateBuilder
 
     public IUpdateBuilder Append(string Colm, object value, ParameterType type)
     {
-        return AddColumn(Colm, SqlParameterFactory.CreateParameter(Colm, type, value));
+        return AddColumn(Colm, SQLiteParameterFactory.CreateParameter(Colm, type, value));
     }
 
     public IUpdateBuilder Append(string Colm, object value, ParameterType type, int size)
     {
-        return AddColumn(Colm, SqlParameterFactory.CreateSizedParameter(Colm, type, value, size));
+        return AddColumn(Colm, SQLiteParameterFactory.CreateSizedParameter(Colm, type, value, size));
     }
 
     public IUpdateBuilder Where(string key, object value, ParameterType type)
     {
-        return AddCondition(key, SqlParameterFactory.CreateParameter("w_" + key, type, value));
+        return AddCondition(key, SQLiteParameterFactory.CreateParameter("w_" + key, type, value));
     }
 
     public IUpdateBuilder Where(string key, object value, ParameterType type, int size)
     {
-        return AddCondition(key, SqlParameterFactory.CreateSizedParameter("w_" + key, type, value, size));
+        return AddCondition(key, SQLiteParameterFactory.CreateSizedParameter("w_" + key, type, value, size));
     }
 
     public int Count()

@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 
-internal sealed class SqlParameterFactory
+internal sealed class SQLiteParameterFactory
 {
-    public SqlParameterFactory()
+    public SQLiteParameterFactory()
     {
     }
     /// <summary>
@@ -51,7 +51,7 @@ internal sealed class SqlParameterFactory
         SQLiteParameter tmpPara = new SQLiteParameter();
         tmpPara.DbType = dbType;
         tmpPara.Value = paraValue;
-        tmpPara.ParameterName = string.Format(string.Format("@{0}", paraName));
+        tmpPara.ParameterName = string.Format("@{0}", paraName);
 
         return tmpPara;
     }
@@ -82,7 +82,7 @@ internal sealed class SqlParameterFactory
         tmpPara.DbType = dbType;
         tmpPara.Value = paraValue;
         tmpPara.Size = size;
-        tmpPara.ParameterName = string.Format(string.Format("@{0}", paraName));
+        tmpPara.ParameterName = string.Format("@{0}", paraName);
         return tmpPara;
     }
 }

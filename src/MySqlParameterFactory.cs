@@ -1,11 +1,11 @@
 /*
- * Makes the MySqlParameters of MySqlInsertBuilder, as SqlParameterFactory does for SQLite. Each
+ * Makes the MySqlParameters of MySqlInsertBuilder, as SQLiteParameterFactory does for SQLite. Each
  * parameter is named "?" + column, the placeholder that MySqlInsertBuilder writes, so that
  * MySql.Data binds it.
  */
 using MySql.Data.MySqlClient;
 
-internal sealed class ParameterFactory
+internal sealed class MySqlParameterFactory
 {
     public static MySqlParameter CreateParameter(string paraName, ParameterType paraType, object paraValue)
     {
@@ -16,7 +16,7 @@ internal sealed class ParameterFactory
 
     /// <summary>
     /// Like CreateParameter with a size; a String value is Html-encoded first, as
-    /// SqlParameterFactory.CreateSizedParameter does.
+    /// SQLiteParameterFactory.CreateSizedParameter does.
     /// </summary>
     public static MySqlParameter CreateSizedParameter(string paraName, ParameterType paraType, object paraValue, int size)
     {
