@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 
+// The designer and import tests each click through modal dialogs found in Application.OpenForms,
+// so no two tests may run at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Melvedor.Tests
 {
     /// <summary>
