@@ -45,7 +45,7 @@ namespace Melvedor
 		{
 			InitializeComponent();
 			this.dockPanel.Theme = new PanelTheme(this.dockPanel.Theme);
-			StaticDefaults.cf(path);
+			StaticDefaults.SetStartupPath(path);
 		}
 		private void NewButton_Click(object sender, EventArgs e)
 		{
@@ -54,7 +54,7 @@ namespace Melvedor
 			dialog.ShowDialog();
 			if (dialog.DialogResult == System.Windows.Forms.DialogResult.OK)
 			{
-				TableDiagramForm form = new TableDiagramForm(database, StaticDefaults.cf());
+				TableDiagramForm form = new TableDiagramForm(database, StaticDefaults.GetStartupPath());
 				form.Text = form.GetDatabase().Name;
 				if (this.dockPanel.DocumentStyle == WeifenLuo.WinFormsUI.Docking.DocumentStyle.SystemMdi)
 				{
@@ -132,7 +132,7 @@ namespace Melvedor
 				DatabaseStorage storage = new DatabaseStorage();
 				Database database = storage.LoadDatabase(fileName);
 				database.Path = fileName;
-				TableDiagramForm form = new TableDiagramForm(database, StaticDefaults.cf());
+				TableDiagramForm form = new TableDiagramForm(database, StaticDefaults.GetStartupPath());
 				form.Text = form.GetDatabase().Name;
 				if (this.dockPanel.DocumentStyle == WeifenLuo.WinFormsUI.Docking.DocumentStyle.SystemMdi)
 				{
@@ -471,7 +471,7 @@ namespace Melvedor
 			string type;
 			if ((type = this.Type) != null)
 			{
-				if (StringSwitchTables.TokenIndexEighth == null)
+				if (StringSwitchTables.ControlTypeCases == null)
 				{
 					Dictionary<string, int> dictionary = new Dictionary<string, int>(7);
 					dictionary.Add("文本框", 0);
@@ -481,10 +481,10 @@ namespace Melvedor
 					dictionary.Add("日期时间", 4);
 					dictionary.Add("复选框", 5);
 					dictionary.Add("文件", 6);
-					StringSwitchTables.TokenIndexEighth = dictionary;
+					StringSwitchTables.ControlTypeCases = dictionary;
 				}
 				int num;
-				if (StringSwitchTables.TokenIndexEighth.TryGetValue(type, out num))
+				if (StringSwitchTables.ControlTypeCases.TryGetValue(type, out num))
 				{
 					switch (num)
 					{
@@ -872,7 +872,7 @@ namespace UML
 					{
 						if (selected == "PostgreSQL")
 						{
-							UtilityHolder.dm(this.table, this.databaseName);
+							PostgreSqlImport.ImportColumns(this.table, this.databaseName);
 						}
 						else
 						{
@@ -882,7 +882,7 @@ namespace UML
 					}
 					else
 					{
-						FormStateHolder.db(this.table, this.databaseName);
+						OracleImport.ImportColumns(this.table, this.databaseName);
 					}
 				}
 				this.resultLabel.Text = "导入成功";

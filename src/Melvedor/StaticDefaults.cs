@@ -8,12 +8,12 @@ namespace Melvedor
     {
         private static string path;
 
-        public static void cf(string value)
+        public static void SetStartupPath(string value)
         {
             path = value;
         }
 
-        public static string cf()
+        public static string GetStartupPath()
         {
             return path;
         }

@@ -19,7 +19,7 @@ namespace Melvedor.Tests
                 imported.Name = table;
                 ConnectionResolver.SetCachedConnection("ImportTestsDb", TestDatabases.PostgreSql);
 
-                UML.UtilityHolder.dm(imported, "ImportTestsDb");
+                UML.PostgreSqlImport.ImportColumns(imported, "ImportTestsDb");
 
                 Assert.Equal(new[] { "id|Int|0|True|False", "customer|String|40|False|False", "placed|DateTime|0|False|True", "total|Decimal|0|False|True" },
                     imported.Columns.Select(c => string.Join("|", c.Name, c.Type, c.Length, c.Primary, c.Null)));
@@ -27,7 +27,7 @@ namespace Melvedor.Tests
 
                 Table missing = new Table();
                 missing.Name = table + "_none";
-                Assert.Throws<InvalidOperationException>(() => UML.UtilityHolder.dm(missing, "ImportTestsDb"));
+                Assert.Throws<InvalidOperationException>(() => UML.PostgreSqlImport.ImportColumns(missing, "ImportTestsDb"));
             }
             finally
             {

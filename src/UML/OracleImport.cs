@@ -8,7 +8,7 @@ namespace UML
     /// unquoted names in upper case) from user_tab_columns and its primary-key constraint, over the
     /// connection cached under name, and adds them to the table.
     /// </summary>
-    internal static class FormStateHolder
+    internal static class OracleImport
     {
         private const string ColumnsSql =
             "SELECT c.column_name, c.data_type, c.char_length, c.nullable, c.data_default, " +
@@ -16,7 +16,7 @@ namespace UML
             "WHERE k.constraint_type = 'P' AND k.table_name = c.table_name AND kc.column_name = c.column_name) " +
             "FROM user_tab_columns c WHERE c.table_name = UPPER(:tableName) ORDER BY c.column_id";
 
-        public static void db(Table table, string name)
+        public static void ImportColumns(Table table, string name)
         {
             using (OracleConnection conn = new OracleConnection(ConnectionResolver.GetConnectionString(name)))
             using (OracleCommand cmd = new OracleCommand(ColumnsSql, conn))
@@ -25,7 +25,7 @@ namespace UML
                 conn.Open();
                 using (OracleDataReader reader = cmd.ExecuteReader())
                 {
-                    UtilityHolder.AddColumns(table, reader);
+                    PostgreSqlImport.AddColumns(table, reader);
                 }
             }
         }

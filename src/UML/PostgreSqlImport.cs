@@ -8,7 +8,7 @@ namespace UML
     /// ImportTable's PostgreSQL import: reads the columns of the table called table.Name from
     /// information_schema, over the connection cached under name, and adds them to the table.
     /// </summary>
-    internal static class UtilityHolder
+    internal static class PostgreSqlImport
     {
         private const string ColumnsSql =
             "SELECT c.column_name, c.data_type, c.character_maximum_length, c.is_nullable, c.column_default, " +
@@ -19,7 +19,7 @@ namespace UML
             "FROM information_schema.columns c WHERE c.table_schema = current_schema() AND c.table_name = @table " +
             "ORDER BY c.ordinal_position";
 
-        public static void dm(Table table, string name)
+        public static void ImportColumns(Table table, string name)
         {
             using (NpgsqlConnection conn = new NpgsqlConnection(ConnectionResolver.GetConnectionString(name)))
             using (NpgsqlCommand cmd = new NpgsqlCommand(ColumnsSql, conn))
