@@ -13,11 +13,10 @@ using MySql.Data.MySqlClient;
     internal sealed class MySqlInsertBuilder : IInsertBuilder {
         private string _connstring = string.Empty;
         /// <summary>
-        /// _key holds the table name written after "INSERT INTO"; only the two-argument constructor
-        /// sets it, so with the one-argument constructor the statement text carries no table name.
+        /// The table name written after "INSERT INTO"; only the two-argument constructor sets it, so
+        /// with the one-argument constructor the statement text carries no table name.
         /// </summary>
         private string _tableName = string.Empty;
-        private string _key = string.Empty;
         /// <summary>
         /// Columns go to sql and placeholders to values, and both are extended in the same Append
         /// call, so their order always matches. execsql receives the joined text and is also what
@@ -31,7 +30,7 @@ using MySql.Data.MySqlClient;
 
         public MySqlInsertBuilder(string connstring, string tableName) {
             this._connstring = connstring;
-            this._key = tableName;
+            this._tableName = tableName;
         }
 
         public MySqlInsertBuilder(string connstring) {
@@ -52,7 +51,7 @@ using MySql.Data.MySqlClient;
             // MySql.Data to bind it.
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
-                sql.Append(_key);
+                sql.Append(_tableName);
                 sql.Append("(");
                 sql.Append(Colm);
                 values.Append(") VALUES(?");
@@ -78,7 +77,7 @@ using MySql.Data.MySqlClient;
             cmd.Parameters.Add(MySqlParameterFactory.CreateSizedParameter(Colm, type, val, size));
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
-                sql.Append(_key);
+                sql.Append(_tableName);
                 sql.Append("(");
                 sql.Append(Colm);
                 values.Append(") VALUES(?");

@@ -29,10 +29,10 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
     private string whereCommand = string.Empty;
     private string selectCommand = string.Empty;
     /// <summary>
-    /// Column list placed in the generated statement; it is set by the constructor's type argument
+    /// Column list placed in the generated statement; it is set by the constructor's fields argument
     /// or by Where, and TableQuery throws while it is empty.
     /// </summary>
-    private string strCommandType = string.Empty;
+    private string strFields = string.Empty;
     /// <summary>
     /// Text appended last; Top and Limit each overwrite it, so only the most recent call counts.
     /// </summary>
@@ -51,16 +51,16 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
     #endregion
 
     #region 构造方法
-    public OracleQueryBuilder(string ConnStr, string type)
+    public OracleQueryBuilder(string ConnStr, string fields)
     {
         this.ConnectionStr = ConnStr;
-        this.strCommandType = type;
+        this.strFields = fields;
     }
 
-    public OracleQueryBuilder(string ConnStr, string Table, string type)
+    public OracleQueryBuilder(string ConnStr, string Table, string fields)
     {
         this.ConnectionStr = ConnStr;
-        this.strCommandType = type;
+        this.strFields = fields;
         this.strDBTableName = Table;
     }
     #endregion
@@ -86,7 +86,7 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
     {
         // This replaces the column list that TableQuery puts into the statement, not the condition
         // text.
-        this.strCommandType = FieldName;
+        this.strFields = FieldName;
         return this;
     }
 
@@ -98,10 +98,10 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
         // close it.
         if (strDBTableName == string.Empty)
             throw new Exception(ResourceStrings2.GetString(-1056036315));
-        else if (strCommandType == string.Empty)
+        else if (strFields == string.Empty)
             throw new Exception(ResourceStrings2.GetString(-1056036290));
         else
-            return string.Format(ResourceStrings2.GetString(-1056036257), strCommandType, strDBTableName);
+            return string.Format(ResourceStrings2.GetString(-1056036257), strFields, strDBTableName);
     }
 
     /// <summary>
@@ -130,11 +130,11 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
         return this;
     }
 
-    public IStatementBuilder Top(int mode)
+    public IStatementBuilder Top(int count)
     {
         // Formats the row count into the limit template; for example, Top(10) stores the template
         // filled with 10.
-        limitCommand = string.Format(ResourceStrings2.GetString(-1056036451), mode);
+        limitCommand = string.Format(ResourceStrings2.GetString(-1056036451), count);
 
         return this;
     }
@@ -177,12 +177,12 @@ internal sealed class OracleQueryBuilder : IStatementBuilder
     /// <param name="columnName">ColumnName that need to be in WHERE clause</param>
     /// <param name="ColumnValue">Column Value that need to be in WHERE clause</param>
     /// <returns></returns>
-    public IStatementBuilder Add(string columnName, object ColumnValue, ParameterType fd, int size)
+    public IStatementBuilder Add(string columnName, object ColumnValue, ParameterType type, int size)
     {
         OracleParameter para = new OracleParameter();
         para.ParameterName = string.Format(ResourceStrings2.GetString(-1056036752), columnName);
         para.Value = ColumnValue;
-        para.OracleType = OracleTypeMapper.DataType(fd);
+        para.OracleType = OracleTypeMapper.DataType(type);
         // Size is set only in this overload; the three-argument Add leaves it at the parameter's
         // default.
         para.Size = size;

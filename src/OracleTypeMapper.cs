@@ -12,12 +12,12 @@ using System.Data.OracleClient;
 /// </summary>
 internal sealed class OracleTypeMapper
 {
-    public static OracleType DataType(ParameterType DbType)
+    public static OracleType DataType(ParameterType type)
     {
         // Starting as VarChar means a ParameterType with no case below still returns a usable
         // type.
         OracleType ot = OracleType.VarChar;
-        switch (DbType)
+        switch (type)
         {
             case ParameterType.Char:
                 ot = OracleType.Char;

@@ -10,18 +10,18 @@ using System.Data;
 
     internal sealed class SqlDeleteBuilder : IDeleteBuilder {
         string connectString = string.Empty;
-        string _procedureName = string.Empty;
+        string _tableName = string.Empty;
         string _whereval = string.Empty;
         SqlCommand cmd = new SqlCommand();
         SqlConnection conn = new SqlConnection();
 
         /// <summary>
-        /// procedureName becomes the first argument of the command template in Count, and the
+        /// tableName becomes the first argument of the command template in Count, and the
         /// condition string becomes the second.
         /// </summary>
-        public SqlDeleteBuilder(string connstring, string procedureName) {
+        public SqlDeleteBuilder(string connstring, string tableName) {
             connectString = connstring;
-            _procedureName = procedureName;
+            _tableName = tableName;
         }
 
         public IDeleteBuilder Append(string Colm, object val, ParameterType type) {
@@ -69,13 +69,13 @@ using System.Data;
                 cmd.CommandType = CommandType.Text;
                 // The log message below formats the same template with the same arguments, so it
                 // shows exactly the text that failed.
-                cmd.CommandText = string.Format(ResourceStrings2.GetString(-1056036008), this._procedureName, _whereval);
+                cmd.CommandText = string.Format(ResourceStrings2.GetString(-1056036008), this._tableName, _whereval);
 
                 return cmd.ExecuteNonQuery();
             } catch(SqlException e) {
                 // A SqlException is logged and reported as 0 affected rows; finally still releases
                 // the command and connection.
-                ErrorLogger.LogError("sqlexception", e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036008), this._procedureName, _whereval));
+                ErrorLogger.LogError("sqlexception", e.Message + "\r\n" + string.Format(ResourceStrings2.GetString(-1056036008), this._tableName, _whereval));
                 return 0;
             } finally {
                 Release();

@@ -12,12 +12,10 @@ using System.Data;
 
     internal sealed class SqlInsertBuilder : IInsertBuilder {
         private string _connstring = string.Empty;
-        private string _tableName = string.Empty;
         /// <summary>
-        /// _key is the table name written after "INSERT INTO"; only the two-argument constructor
-        /// sets it.
+        /// The table name written after "INSERT INTO"; only the two-argument constructor sets it.
         /// </summary>
-        private string _key = string.Empty;
+        private string _tableName = string.Empty;
 
         private StringBuilder sql = new StringBuilder(100);
         private StringBuilder values = new StringBuilder(100);
@@ -27,7 +25,7 @@ using System.Data;
 
         public SqlInsertBuilder(string connstring, string tableName) {
             this._connstring = connstring;
-            this._key = tableName;
+            this._tableName = tableName;
         }
 
         public SqlInsertBuilder(string connstring) {
@@ -48,7 +46,7 @@ using System.Data;
             // placeholder order in step.
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
-                sql.Append(_key);
+                sql.Append(_tableName);
                 sql.Append("(");
                 sql.Append(Colm);
                 values.Append(ResourceStrings2.GetString(-1056041481));
@@ -75,7 +73,7 @@ using System.Data;
 
             if(sql.Length == 0) {
                 sql.Append("INSERT INTO ");
-                sql.Append(_key);
+                sql.Append(_tableName);
                 sql.Append("(");
                 sql.Append(Colm);
                 values.Append(ResourceStrings2.GetString(-1056041481));

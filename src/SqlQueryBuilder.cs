@@ -85,7 +85,7 @@ using System.Data;
             return this;
         }
 
-        public IStatementBuilder Descending() {
+        public IStatementBuilder Select() {
             if(_columns == string.Empty) {
                 _columns = "*";
             } else {
@@ -103,8 +103,8 @@ using System.Data;
             return this;
         }
 
-        public IStatementBuilder Limit(int t, int size) {
-            _limit = string.Format(ResourceStrings2.GetString(-1056036436), t, size);
+        public IStatementBuilder Limit(int offset, int size) {
+            _limit = string.Format(ResourceStrings2.GetString(-1056036436), offset, size);
             return this;
         }
 

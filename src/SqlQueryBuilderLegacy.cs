@@ -2,7 +2,7 @@
  * Builds and runs parameterized SQL Server SELECT statements in the same way as SqlQueryBuilder,
  * but types parameters through SqlDbTypeMapper. _from names the table and _keys the selected columns.
  * Add calls collect equality conditions in _where, and Top or Limit set a suffix in _top. Each
- * execution method joins "SELECT keys FROM table", the conditions and the suffix into _sb_whereval
+ * execution method joins "SELECT keys FROM table", the conditions and the suffix into _sql
  * and runs it on the shared command. SqlExceptions are logged with that text and returned as null.
  */
 using System;
@@ -20,10 +20,10 @@ using System.Data;
         /// and _top are added after it.
         /// </summary>
         string _keys = String.Empty;
-        string _table = String.Empty;
+        string _columns = String.Empty;
         string _top = String.Empty;
         string _where = String.Empty;
-        StringBuilder _sb_whereval = new StringBuilder(200);
+        StringBuilder _sql = new StringBuilder(200);
         SqlCommand cmd = new SqlCommand();
         SqlConnection conn = new SqlConnection();
 
@@ -72,18 +72,18 @@ using System.Data;
         }
 
         public IStatementBuilder Select(string colmname) {
-            if(_table == string.Empty) {
-                _table = colmname;
+            if(_columns == string.Empty) {
+                _columns = colmname;
             }
 
             return this;
         }
 
-        public IStatementBuilder Descending() {
-            if(_table == string.Empty) {
-                _table = "*";
+        public IStatementBuilder Select() {
+            if(_columns == string.Empty) {
+                _columns = "*";
             }else {
-                _table += "*";
+                _columns += "*";
             }
             return this;
         }
@@ -96,8 +96,8 @@ using System.Data;
             return this;
         }
 
-        public IStatementBuilder Limit(int column, int size) {
-            _top = string.Format(ResourceStrings2.GetString(-1056036436), column, size);
+        public IStatementBuilder Limit(int offset, int size) {
+            _top = string.Format(ResourceStrings2.GetString(-1056036436), offset, size);
             return this;
         }
 
@@ -144,12 +144,12 @@ using System.Data;
         public System.Data.IDataReader QueryReader() {
             try {
                 conn.ConnectionString = ConnectionResolver.GetConnectionString(connectString);
-                _sb_whereval.Append(GetSql());
-                _sb_whereval.Append(_where);
-                _sb_whereval.Append(_top);
+                _sql.Append(GetSql());
+                _sql.Append(_where);
+                _sql.Append(_top);
                 conn.Open();
 
-                cmd.CommandText = _sb_whereval.ToString();
+                cmd.CommandText = _sql.ToString();
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.Text;
 
@@ -161,7 +161,7 @@ using System.Data;
                 // No reader was created on this path, so the connection is closed here before null
                 // is returned.
                 conn.Close();
-                ErrorLogger.LogError("select query Reader " , e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select query Reader " , e + "\r\n" + _sql.ToString());
                 return null;
             }
         }
@@ -171,12 +171,12 @@ using System.Data;
                 conn.ConnectionString = ConnectionResolver.GetConnectionString(connectString);
                 conn.Open();
 
-                _sb_whereval.Append(GetSql());
-                _sb_whereval.Append(_where);
-                _sb_whereval.Append(_top);
+                _sql.Append(GetSql());
+                _sql.Append(_where);
+                _sql.Append(_top);
 
                 cmd.Connection = conn;
-                cmd.CommandText = _sb_whereval.ToString();
+                cmd.CommandText = _sql.ToString();
                 cmd.CommandType = CommandType.Text;
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
@@ -187,7 +187,7 @@ using System.Data;
 
                 return dt;
             } catch(SqlException e) {
-                ErrorLogger.LogError("select data table", e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select data table", e + "\r\n" + _sql.ToString());
                 return null;
             }
         }
@@ -213,11 +213,11 @@ using System.Data;
             try {
                 conn.ConnectionString = ConnectionResolver.GetConnectionString(connectString);
                 conn.Open();
-                _sb_whereval.Append(GetSql());
-                _sb_whereval.Append(_where);
-                _sb_whereval.Append(_top);
+                _sql.Append(GetSql());
+                _sql.Append(_where);
+                _sql.Append(_top);
 
-                cmd.CommandText = _sb_whereval.ToString();
+                cmd.CommandText = _sql.ToString();
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.Text;
 
@@ -225,7 +225,7 @@ using System.Data;
                 // connection stays open until Release.
                 return cmd.ExecuteScalar();
             } catch(SqlException e) {
-                ErrorLogger.LogError("select exec scalar" , e + "\r\n" + _sb_whereval.ToString());
+                ErrorLogger.LogError("select exec scalar" , e + "\r\n" + _sql.ToString());
                 return null;
             }
         }

@@ -268,7 +268,7 @@ internal sealed class SqliteDatabase : ICommandExecutor
     /// 测试
     /// </summary>
     /// <returns></returns>
-    public bool TestConn(string strConn)
+    public bool TestConnection(string strConn)
     {
         SQLiteConnection SQConnection = new SQLiteConnection();
         try

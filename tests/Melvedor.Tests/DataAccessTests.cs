@@ -44,7 +44,7 @@ namespace Melvedor.Tests
                 Assert.True(reader.Read());
                 Assert.Equal("Ann", reader.GetString(0));
             }
-            Assert.True(db.TestConn(conn));
+            Assert.True(db.TestConnection(conn));
         }
 
         [Fact]
