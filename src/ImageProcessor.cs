@@ -16,8 +16,8 @@ internal sealed class ImageProcessor
     /// <param name="originalImagePath">原图地址(原图和生成后的图片在同一目录,只是前缀不同.)</param>
     /// <param name="width">生成的宽</param>
     /// <param name="height">生成的高</param>
-    /// <param name="htype">处理模式</param>
-    public static void ResizeToMode(string originalImagePath, int width, int height, ResizeMode htype)
+    /// <param name="mode">处理模式</param>
+    public static void ResizeToMode(string originalImagePath, int width, int height, ResizeMode mode)
     {
         System.Drawing.Image image = System.Drawing.Image.FromFile(originalImagePath);
         string ext = originalImagePath.Substring(originalImagePath.LastIndexOf('.'));
@@ -29,7 +29,7 @@ internal sealed class ImageProcessor
         int sw = image.Width;
         int sh = image.Height;
 
-        switch (htype)
+        switch (mode)
         {
             case ResizeMode.H:
                 dh = image.Height * width / image.Width;

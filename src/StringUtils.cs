@@ -195,10 +195,9 @@ internal static class StringUtils
     /// </summary>
     public static string GenerateRandomCode()
     {
-        Random rd = CodeRandom;
-        lock (rd)
+        lock (CodeRandom)
         {
-            return string.Format("{0}{1}", DateTime.Now.ToString("yyyyMMdd").Substring(2), rd.Next(1000, 9999));
+            return string.Format("{0}{1}", DateTime.Now.ToString("yyyyMMdd").Substring(2), CodeRandom.Next(1000, 9999));
         }
     }
 

@@ -39,7 +39,7 @@ sealed class TableEditorForm : Form
     /// column name.
     /// </summary>
     DataGridView gridview_column;
-    Label label_wanringMsg;
+    Label label_warningMsg;
 
     DataGridViewTextBoxColumn cellText_Name;
     DataGridViewTextBoxColumn cellText_Describe;
@@ -98,7 +98,7 @@ sealed class TableEditorForm : Form
         int colRowIndex = 0;
         DataGridViewRow row;
         DataGridViewTextBoxCell cell;
-        DataGridViewCheckBoxCell cell3;
+        DataGridViewCheckBoxCell checkCell;
         foreach (Column column in _Table.Columns)
         {
             row = new DataGridViewRow();
@@ -124,14 +124,14 @@ sealed class TableEditorForm : Form
 
             // The three check boxes are added empty; their values are written below through the
             // grid once the row belongs to it.
-            cell3 = new DataGridViewCheckBoxCell();
-            row.Cells.Add(cell3);
+            checkCell = new DataGridViewCheckBoxCell();
+            row.Cells.Add(checkCell);
 
-            cell3 = new DataGridViewCheckBoxCell();
-            row.Cells.Add(cell3);
+            checkCell = new DataGridViewCheckBoxCell();
+            row.Cells.Add(checkCell);
 
-            cell3 = new DataGridViewCheckBoxCell();
-            row.Cells.Add(cell3);
+            checkCell = new DataGridViewCheckBoxCell();
+            row.Cells.Add(checkCell);
 
             gridview_column.Rows.Add(row);
             gridview_column.Rows[colRowIndex].Cells[5].Value = column.Primary;
@@ -233,15 +233,15 @@ sealed class TableEditorForm : Form
         _TableDesign.Refresh();
 
         // The confirmation appears in the red label, and onMouseDown hides it again.
-        label_wanringMsg.Text = ResourceStrings2.GetString(-1056015206);
-        label_wanringMsg.Visible = true;
+        label_warningMsg.Text = ResourceStrings2.GetString(-1056015206);
+        label_warningMsg.Visible = true;
     }
     /// <summary>
     /// Clicking the tab control hides the save message.
     /// </summary>
     private void onMouseDown(object sender, MouseEventArgs e)
     {
-        label_wanringMsg.Visible = false;
+        label_warningMsg.Visible = false;
     }
     /// <summary>
     /// Appends a blank row whose cells follow the grid's column order. The type combo is filled but
@@ -264,14 +264,14 @@ sealed class TableEditorForm : Form
         cell = new DataGridViewTextBoxCell();
         row.Cells.Add(cell);
 
-        DataGridViewCheckBoxCell cell3 = new DataGridViewCheckBoxCell();
-        row.Cells.Add(cell3);
+        DataGridViewCheckBoxCell checkCell = new DataGridViewCheckBoxCell();
+        row.Cells.Add(checkCell);
 
-        cell3 = new DataGridViewCheckBoxCell();
-        row.Cells.Add(cell3);
+        checkCell = new DataGridViewCheckBoxCell();
+        row.Cells.Add(checkCell);
 
-        cell3 = new DataGridViewCheckBoxCell();
-        row.Cells.Add(cell3);
+        checkCell = new DataGridViewCheckBoxCell();
+        row.Cells.Add(checkCell);
 
         gridview_column.Rows.Add(row);
     }
@@ -313,31 +313,31 @@ sealed class TableEditorForm : Form
     /// </summary>
     private DataGridViewComboBoxCell CellViewType()
     {
-        DataGridViewComboBoxCell textBox = new DataGridViewComboBoxCell();
-        foreach (DataType dbType in DataTypeCatalog.LoadDataTypes())
+        DataGridViewComboBoxCell typeCell = new DataGridViewComboBoxCell();
+        foreach (DataType dataType in DataTypeCatalog.LoadDataTypes())
         {
-            textBox.Items.Add(dbType.GetName());
+            typeCell.Items.Add(dataType.GetName());
         }
-        return textBox;
+        return typeCell;
     }
     /// <summary>
     /// Same list, but typeName is selected when a catalog entry has exactly that name.
     /// </summary>
     private DataGridViewComboBoxCell CellViewType(string typeName)
     {
-        DataGridViewComboBoxCell textBox = new DataGridViewComboBoxCell();
-        foreach (DataType dbType in DataTypeCatalog.LoadDataTypes())
+        DataGridViewComboBoxCell typeCell = new DataGridViewComboBoxCell();
+        foreach (DataType dataType in DataTypeCatalog.LoadDataTypes())
         {
-            textBox.Items.Add(dbType.GetName());
+            typeCell.Items.Add(dataType.GetName());
 
             // The comparison is case-sensitive. If no name matches, the cell stays empty, and onOK
             // then saves an empty type.
-            if (dbType.GetName() == typeName)
+            if (dataType.GetName() == typeName)
             {
-                textBox.Value = typeName;
+                typeCell.Value = typeName;
             }
         }
-        return textBox;
+        return typeCell;
     }
     /// <summary>
     /// Container that owns the context menu created in InitForm and is disposed with the form.
@@ -378,7 +378,7 @@ sealed class TableEditorForm : Form
         this.page_VOC = new System.Windows.Forms.TabPage();
         this.button_ok = new System.Windows.Forms.Button();
         this.button_cancel = new System.Windows.Forms.Button();
-        this.label_wanringMsg = new System.Windows.Forms.Label();
+        this.label_warningMsg = new System.Windows.Forms.Label();
         this.cellText_Name = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.cellText_Describe = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.cellView_Type = new System.Windows.Forms.DataGridViewComboBoxColumn();
@@ -602,17 +602,17 @@ sealed class TableEditorForm : Form
         this.button_cancel.UseVisualStyleBackColor = true;
         this.button_cancel.Click += new System.EventHandler(this.onCancel);
         //
-        //label_wanringMsg
+        //label_warningMsg
         //
-        this.label_wanringMsg.AutoSize = true;
-        this.label_wanringMsg.ForeColor = System.Drawing.Color.Red;
-        this.label_wanringMsg.Location = new System.Drawing.Point(286, 262);
-        this.label_wanringMsg.Name = ResourceStrings2.GetString(-1056015389);
-        this.label_wanringMsg.Size = new System.Drawing.Size(41, 12);
-        this.label_wanringMsg.TabIndex = 3;
-        this.label_wanringMsg.Text = ResourceStrings2.GetString(-1056032048);
+        this.label_warningMsg.AutoSize = true;
+        this.label_warningMsg.ForeColor = System.Drawing.Color.Red;
+        this.label_warningMsg.Location = new System.Drawing.Point(286, 262);
+        this.label_warningMsg.Name = ResourceStrings2.GetString(-1056015389);
+        this.label_warningMsg.Size = new System.Drawing.Size(41, 12);
+        this.label_warningMsg.TabIndex = 3;
+        this.label_warningMsg.Text = ResourceStrings2.GetString(-1056032048);
         // Hidden until a save completes.
-        this.label_wanringMsg.Visible = false;
+        this.label_warningMsg.Visible = false;
         //
         //cellText_Name
         //
@@ -668,7 +668,7 @@ sealed class TableEditorForm : Form
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(760, 285);
-        this.Controls.Add(this.label_wanringMsg);
+        this.Controls.Add(this.label_warningMsg);
         this.Controls.Add(this.button_cancel);
         this.Controls.Add(this.button_ok);
         this.Controls.Add(this.tabControl);

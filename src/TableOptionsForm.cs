@@ -24,7 +24,7 @@ internal sealed class TableOptionsForm : Form
     /// <summary>
     /// Passed unchanged to every Forms model built by Generate.
     /// </summary>
-    private string type;
+    private string databaseName;
     private IContainer components;
     private Button generateButton;
     private GroupBox frameworkGroupBox;
@@ -48,11 +48,11 @@ internal sealed class TableOptionsForm : Form
     /// InitializeComponent must run first: it sets a default title, which the table-specific title
     /// assigned here then replaces.
     /// </summary>
-    public TableOptionsForm(Table columns, string type, string platform)
+    public TableOptionsForm(Table table, string databaseName, string platform)
     {
         this.InitializeComponent();
-        this.table = columns;
-        this.type = type;
+        this.table = table;
+        this.databaseName = databaseName;
         this.platform = platform;
         this.Text = this.table.Name + ResourceStrings2.GetString(-1056015684);
     }
@@ -62,7 +62,7 @@ internal sealed class TableOptionsForm : Form
     /// </summary>
     private void GenerateButton_Click(object sender, EventArgs e)
     {
-        Melvedor.Forms forms = new Melvedor.Forms(this.type, this.table);
+        Melvedor.Forms forms = new Melvedor.Forms(this.databaseName, this.table);
         string action = this.actionComboBox.Text.Trim();
         string extra = string.Empty;
         StringWriter writer = new StringWriter();
@@ -73,15 +73,15 @@ internal sealed class TableOptionsForm : Form
             forms.Type = ResourceStrings2.GetString(-1056015795) + forms.Table.Name + ResourceStrings2.GetString(-1056015783) + action + ResourceStrings2.GetString(-1056035464);
             forms.Act = ResourceStrings2.GetString(-1056015775) + action + ResourceStrings2.GetString(-1056035464);
         }
-        // AllowUserToAddRows is false, so no placeholder row exists. With three table columns, num
-        // is 2 and the loop visits rows 0 to 2.
-        int num = this.optionsGrid.Rows.Count - 1;
-        for (int i = 0; i <= num; i++)
+        // AllowUserToAddRows is false, so no placeholder row exists. With three table columns,
+        // lastRow is 2 and the loop visits rows 0 to 2.
+        int lastRow = this.optionsGrid.Rows.Count - 1;
+        for (int i = 0; i <= lastRow; i++)
         {
             // Cell 4 is the hide box. Convert.ToBoolean accepts the string set at load or the bool
             // that a click leaves, and throws FormatException on any other text.
-            bool flag = Convert.ToBoolean(this.optionsGrid.Rows[i].Cells[4].Value);
-            if (!flag)
+            bool hidden = Convert.ToBoolean(this.optionsGrid.Rows[i].Cells[4].Value);
+            if (!hidden)
             {
                 Option item = new Option();
                 item.TableColumn = this.table.GetColumn(this.optionsGrid.Rows[i].Cells[0].Value.ToString());
@@ -89,45 +89,45 @@ internal sealed class TableOptionsForm : Form
                 // string.
                 item.Type = Convert.ToString(this.optionsGrid.Rows[i].Cells[2].Value);
                 item.Check = Convert.ToString(this.optionsGrid.Rows[i].Cells[3].Value);
-                item.Show = !flag;
+                item.Show = !hidden;
                 forms.AddOption(item);
             }
         }
         // These checks are independent rather than else-if. The radio buttons share one group box,
         // so at most one is checked. If none is, the key stays empty.
-        string str = string.Empty;
+        string templateKey = string.Empty;
         if (this.templateRadioButton1.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015759);
+            templateKey = ResourceStrings2.GetString(-1056015759);
         }
         if (this.templateRadioButton2.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015752);
+            templateKey = ResourceStrings2.GetString(-1056015752);
         }
         if (this.templateRadioButton3.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015993);
+            templateKey = ResourceStrings2.GetString(-1056015993);
         }
         if (this.templateRadioButton4.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015982);
+            templateKey = ResourceStrings2.GetString(-1056015982);
         }
         if (this.templateRadioButton5.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015970);
+            templateKey = ResourceStrings2.GetString(-1056015970);
         }
         if (this.templateRadioButton6.Checked)
         {
-            str = ResourceStrings2.GetString(-1056015960);
+            templateKey = ResourceStrings2.GetString(-1056015960);
         }
-        string template = this.GetTemplate(str);
+        string template = this.GetTemplate(templateKey);
         Hashtable context = new Hashtable();
         context.Add(ResourceStrings2.GetString(-1056015945), forms);
         context.Add(ResourceStrings2.GetString(-1056015933), extra);
         // SetProperty and Init must come before Evaluate. The context table is copied into the
         // VelocityContext.
         NVelocity.App.VelocityEngine engine = new NVelocity.App.VelocityEngine();
-        engine.SetProperty(ResourceStrings2.GetString(-1056042777), (object)ResourceStrings2.GetString(-1056034564));
+        engine.SetProperty(ResourceStrings2.GetString(-1056042777), ResourceStrings2.GetString(-1056034564));
         engine.Init();
         engine.Evaluate(new NVelocity.VelocityContext(new Hashtable(context)), writer, ResourceStrings2.GetString(-1056042998), template);
         this.outputTextBox.Text = writer.ToString();
@@ -137,12 +137,12 @@ internal sealed class TableOptionsForm : Form
     /// Returns the stored template text for the given key, or an empty string when the query yields
     /// no value.
     /// </summary>
-    private string GetTemplate(string table)
+    private string GetTemplate(string key)
     {
-        object obj2 = DataAccessFactory.CreateProvider(DatabaseKind.SQLite).ExecuteScalar(ResourceStrings2.GetString(-1056032845), CommandType.Text, string.Format(ResourceStrings2.GetString(-1056015923), (object) table));
-        if (obj2 != null)
+        object template = DataAccessFactory.CreateProvider(DatabaseKind.SQLite).ExecuteScalar(ResourceStrings2.GetString(-1056032845), CommandType.Text, string.Format(ResourceStrings2.GetString(-1056015923), key));
+        if (template != null)
         {
-            return obj2.ToString();
+            return template.ToString();
         }
         return string.Empty;
     }
@@ -343,32 +343,32 @@ internal sealed class TableOptionsForm : Form
             cell = new DataGridViewTextBoxCell();
             cell.Value = this.table.Columns[i].Describe;
             dataGridViewRow.Cells.Add(cell);
-            DataGridViewComboBoxCell cell2 = new DataGridViewComboBoxCell();
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045185));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045100));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045432));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045415));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045402));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045387));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045374));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056045362));
-            dataGridViewRow.Cells.Add(cell2);
-            cell2 = new DataGridViewComboBoxCell();
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015667));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015658));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015646));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015631));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015620));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015863));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015854));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015842));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015832));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015822));
-            cell2.Items.Add(ResourceStrings2.GetString(-1056015809));
-            dataGridViewRow.Cells.Add(cell2);
-            DataGridViewCheckBoxCell cell3 = new DataGridViewCheckBoxCell();
-            cell3.Value = ResourceStrings2.GetString(-1056034564);
-            dataGridViewRow.Cells.Add(cell3);
+            DataGridViewComboBoxCell comboCell = new DataGridViewComboBoxCell();
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045185));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045100));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045432));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045415));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045402));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045387));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045374));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056045362));
+            dataGridViewRow.Cells.Add(comboCell);
+            comboCell = new DataGridViewComboBoxCell();
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015667));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015658));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015646));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015631));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015620));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015863));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015854));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015842));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015832));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015822));
+            comboCell.Items.Add(ResourceStrings2.GetString(-1056015809));
+            dataGridViewRow.Cells.Add(comboCell);
+            DataGridViewCheckBoxCell checkCell = new DataGridViewCheckBoxCell();
+            checkCell.Value = ResourceStrings2.GetString(-1056034564);
+            dataGridViewRow.Cells.Add(checkCell);
             this.optionsGrid.Rows.Add(dataGridViewRow);
         }
     }

@@ -84,8 +84,8 @@ namespace Melvedor
 				}
 				else
 				{
-					DatabaseStorage storage2 = new DatabaseStorage();
-					storage2.SaveDatabase(form.GetDatabase());
+					DatabaseStorage storage = new DatabaseStorage();
+					storage.SaveDatabase(form.GetDatabase());
 				}
 			}
 			catch (Exception ex)
@@ -367,7 +367,7 @@ namespace Melvedor
 			base.Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
 			base.IsMdiContainer = true;
 			base.Margin = new Padding(3, 2, 3, 2);
-			base.Name = "J";
+			base.Name = "MainForm";
 			base.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "数据导出工具";
 			base.WindowState = FormWindowState.Maximized;
