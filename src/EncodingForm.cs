@@ -19,9 +19,6 @@ internal sealed class EncodingForm : System.Windows.Forms.Form
         //
         InitializeComponent();
     }
-    static EncodingForm()
-    {
-    }
 
     public static EncodingForm GetInstance()
     {

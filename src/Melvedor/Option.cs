@@ -89,8 +89,8 @@ namespace Melvedor
 			{
 				value = string.Format("checkdata=\"{0}:{1}\"", this.TableColumn.Name, this.Check);
 			}
-			string type;
-			if ((type = this.Type) != null)
+			string type = this.Type;
+			if (type != null)
 			{
 				if (StringSwitchTables.ControlTypeCases == null)
 				{

@@ -36,14 +36,13 @@ namespace UML
 		private void DatabaseType_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			string text = this.databaseTypeComboBox.Text;
-			string selected;
-			if ((selected = text) != null)
+			if (text != null)
 			{
-				if (!(selected == "Oracle"))
+				if (!(text == "Oracle"))
 				{
-					if (!(selected == "PostgreSQL"))
+					if (!(text == "PostgreSQL"))
 					{
-						if (selected == "SQLITE" || selected == "Access")
+						if (text == "SQLITE" || text == "Access")
 						{
 							this.connectionStringTextBox.Text = string.Format("Data Source={0};Version=3;", this.databaseName);
 						}
@@ -61,12 +60,11 @@ namespace UML
 			{
 				string text = this.databaseTypeComboBox.Text;
 				ConnectionResolver.SetCachedConnection(this.databaseName, this.connectionStringTextBox.Text);
-				string selected;
-				if ((selected = text) != null)
+				if (text != null)
 				{
-					if (!(selected == "Oracle"))
+					if (!(text == "Oracle"))
 					{
-						if (selected == "PostgreSQL")
+						if (text == "PostgreSQL")
 						{
 							PostgreSqlImport.ImportColumns(this.table, this.databaseName);
 						}
