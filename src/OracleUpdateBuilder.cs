@@ -1,5 +1,5 @@
 /*
- * Builds and runs one parameterised UPDATE. Append adds a column to the SET text in m_ColumnName,
+ * Builds and runs one parameterised UPDATE. Append adds a column to the SET text in m_SetColumns,
  * and Where adds one to the condition text in m_WhereColumn. Both add an OracleParameter to the
  * same objDBCommand, so the parameters sit in the command in overall call order. Count fills a
  * template with the table, the column text and the condition text, executes it and returns the
@@ -19,7 +19,7 @@ internal sealed class OracleUpdateBuilder : IUpdateBuilder
     /// SET text: the first column is formatted with one template and later ones are appended with a
     /// joining template.
     /// </summary>
-    private string m_ColumnName = String.Empty;
+    private string m_SetColumns = String.Empty;
     /// <summary>
     /// Condition text, built with the same two templates that OracleQueryBuilder.Add uses.
     /// </summary>
@@ -50,13 +50,13 @@ internal sealed class OracleUpdateBuilder : IUpdateBuilder
         para.Value = value;
         para.OracleType = OracleTypeMapper.DataType(DataType);
         objDBCommand.Parameters.Add(para);
-        if (m_ColumnName == String.Empty)
+        if (m_SetColumns == String.Empty)
         {
-            m_ColumnName = String.Format(ResourceStrings2.GetString(-1056036953), column);
+            m_SetColumns = String.Format(ResourceStrings2.GetString(-1056036953), column);
         }
         else
         {
-            m_ColumnName += String.Format(ResourceStrings2.GetString(-1056036937), column);
+            m_SetColumns += String.Format(ResourceStrings2.GetString(-1056036937), column);
         }
         return this;
     }
@@ -78,13 +78,13 @@ internal sealed class OracleUpdateBuilder : IUpdateBuilder
         para.Size = size;
         para.OracleType = OracleTypeMapper.DataType(DataType);
         objDBCommand.Parameters.Add(para);
-        if (m_ColumnName == String.Empty)
+        if (m_SetColumns == String.Empty)
         {
-            m_ColumnName = String.Format(ResourceStrings2.GetString(-1056036953), column);
+            m_SetColumns = String.Format(ResourceStrings2.GetString(-1056036953), column);
         }
         else
         {
-            m_ColumnName += String.Format(ResourceStrings2.GetString(-1056036937), column);
+            m_SetColumns += String.Format(ResourceStrings2.GetString(-1056036937), column);
         }
         return this;
     }
@@ -155,7 +155,7 @@ internal sealed class OracleUpdateBuilder : IUpdateBuilder
             conn.Open();
             objDBCommand.Connection = conn;
             objDBCommand.CommandType = CommandType.Text;
-            objDBCommand.CommandText = string.Format(ResourceStrings2.GetString(-1056036501), m_TableName, m_ColumnName, m_WhereColumn);
+            objDBCommand.CommandText = string.Format(ResourceStrings2.GetString(-1056036501), m_TableName, m_SetColumns, m_WhereColumn);
             // ExecuteNonQuery returns the number of rows changed. The catch also returns 0, so a
             // result of 0 covers both no matching rows and an error.
             return objDBCommand.ExecuteNonQuery();
@@ -164,7 +164,7 @@ internal sealed class OracleUpdateBuilder : IUpdateBuilder
         {
             // Logs only ex.Message, followed by the statement rebuilt from the same template and
             // fields that were executed.
-            ErrorLogger.LogError(ResourceStrings2.GetString(-1056036729), ex.Message + ResourceStrings2.GetString(-1056036361) + string.Format(ResourceStrings2.GetString(-1056036501), m_TableName, m_ColumnName, m_WhereColumn));
+            ErrorLogger.LogError(ResourceStrings2.GetString(-1056036729), ex.Message + ResourceStrings2.GetString(-1056036361) + string.Format(ResourceStrings2.GetString(-1056036501), m_TableName, m_SetColumns, m_WhereColumn));
             return 0;
         }
     }

@@ -22,20 +22,20 @@ using System.Data.SqlClient;
         /// <summary>
         /// Creates a select builder with the table and the select list; nothing is executed here.
         /// </summary>
-        public IStatementBuilder CreateSelect(string connstring, string tableName, string keyName) {
-            return new SqlQueryBuilder(connstring, tableName, keyName);
+        public IStatementBuilder CreateSelect(string connstring, string tableName, string fields) {
+            return new SqlQueryBuilder(connstring, tableName, fields);
         }
 
-        public IStatementBuilder CreateSelect(string tableName, string keyName) {
-            return new SqlQueryBuilder(_connstring, tableName, keyName);
+        public IStatementBuilder CreateSelect(string tableName, string fields) {
+            return new SqlQueryBuilder(_connstring, tableName, fields);
         }
 
         /// <summary>
         /// The single argument goes to SqlQueryBuilder's two-argument constructor, which stores it
         /// as the select list, so From is still needed on the returned builder.
         /// </summary>
-        public IStatementBuilder CreateSelect(string keyName) {
-            return new SqlQueryBuilder(_connstring, keyName);
+        public IStatementBuilder CreateSelect(string fields) {
+            return new SqlQueryBuilder(_connstring, fields);
         }
 
         public IInsertBuilder Insert(string connstring, string tableName) {

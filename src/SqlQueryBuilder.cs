@@ -18,12 +18,12 @@ using System.Data;
     /// </summary>
     internal sealed class SqlQueryBuilder : IStatementBuilder {
         /// <summary>
-        /// GetSql reads only _keyName as the select list and _tableName as the FROM target; _where
+        /// GetSql reads only _fields as the select list and _tableName as the FROM target; _where
         /// and _limit are appended after it in the execution methods.
         /// </summary>
         private string _connstring = String.Empty;
         private string _tableName = String.Empty;
-        private string _keyName = String.Empty;
+        private string _fields = String.Empty;
         private string _columns = String.Empty;
         private string _limit = String.Empty;
         private string _where = String.Empty;
@@ -33,22 +33,22 @@ using System.Data;
         private SqlConnection conn = new SqlConnection();
 
         /// <summary>
-        /// The second argument is stored as the select list, not the table, so From must still be
-        /// called before any execution method.
+        /// The second argument is the select list, so From must still be called before any
+        /// execution method.
         /// </summary>
-        public SqlQueryBuilder(string connstring, string tableName) {
+        public SqlQueryBuilder(string connstring, string fields) {
             this._connstring = connstring;
-            this._keyName = tableName;
+            this._fields = fields;
         }
 
         public SqlQueryBuilder(string connstring) {
             this._connstring = connstring;
         }
 
-        public SqlQueryBuilder(string connstring, string tableName, string keyName) {
+        public SqlQueryBuilder(string connstring, string tableName, string fields) {
             this._connstring = connstring;
             this._tableName = tableName;
-            this._keyName = keyName;
+            this._fields = fields;
         }
 
         public IStatementBuilder From(string tableName) {
@@ -56,8 +56,8 @@ using System.Data;
             return this;
         }
 
-        public IStatementBuilder Where(string keyName) {
-            _keyName = keyName;
+        public IStatementBuilder Where(string fields) {
+            _fields = fields;
             return this;
         }
 
@@ -68,11 +68,11 @@ using System.Data;
             if(_tableName == string.Empty) {
                 throw new Exception(ResourceStrings2.GetString(-1056036315));
             }
-            if(_keyName == string.Empty) {
+            if(_fields == string.Empty) {
                 throw new Exception(ResourceStrings2.GetString(-1056036290));
             }
             // Example: From("users") and Where("id,name") give "select id,name from users".
-            string sql = string.Format("select {0} from {1}", _keyName, _tableName);
+            string sql = string.Format("select {0} from {1}", _fields, _tableName);
             return sql;
         }
         #endregion

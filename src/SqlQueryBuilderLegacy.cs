@@ -28,12 +28,11 @@ using System.Data;
         SqlConnection conn = new SqlConnection();
 
         /// <summary>
-        /// The second argument is stored as the select list, not the table, so From has to be
-        /// called before executing.
+        /// The second argument is the select list, so From has to be called before executing.
         /// </summary>
-        public SqlQueryBuilderLegacy(string connstring, string tableName) {
+        public SqlQueryBuilderLegacy(string connstring, string keys) {
             this.connectString = connstring;
-            this._keys = tableName;
+            this._keys = keys;
         }
 
         public SqlQueryBuilderLegacy(string connstring) {
