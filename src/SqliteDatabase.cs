@@ -26,9 +26,9 @@ internal sealed class SqliteDatabase : ICommandExecutor
         return new SQLiteSelectBuilder(connectText, tableName, fields);
     }
 
-    public IStatementBuilder CreateSelect(string tableName)
+    public IStatementBuilder CreateSelect(string fields)
     {
-        return new SQLiteSelectBuilder(connectText, tableName);
+        return new SQLiteSelectBuilder(connectText, fields);
     }
 
     public IInsertBuilder Insert(string dbConnectText, string tableName)
